@@ -1,0 +1,96 @@
+using UnityEngine;
+
+public class ArrowIndicator : MonoBehaviour 
+{
+    public GameManager GM;
+
+	public UISprite Indicator;
+
+	public Texture2D CarDeliveryIcon;
+	public Texture2D PackageIcon;
+	public Texture2D ShootoutIcon;
+	public Texture2D DollarIcon;
+    public Camera Cam;
+
+    private Transform TCT;
+    public float distanceAbove = 20;
+    public float blindSpot = 0.5F;
+    public float hoverAngle = 270;
+    private float size = 120;
+	public bool hoverOnScreen = true;
+
+    private float xCenter;
+    private float yCenter;
+    private float halfSize;
+    private float screenSlope;
+
+    public void Start() 
+	{
+		TCT = Indicator.transform;
+        CheckMission();
+	}
+
+	public void SetIndicator(string Tex)
+	{
+		Indicator.spriteName = Tex;
+	}
+
+	public void CheckMission()
+	{
+
+	}
+
+	public void Update()
+	{
+		if(GM.HasMission == true && GM.IsInsideBuilding == false)
+		{
+			Vector3 pos = Vector3.zero;
+
+			if(GM.CurrentMissionType == 1)
+			{
+				if(GM.IsDrivingMissionCar == true)
+				{
+					pos = GM.CarDeliverySpot.transform.position;
+				}
+			}
+
+			if(GM.CurrentMissionType == 2)
+			{
+				if(GM.HasPackage == false)
+				{
+					pos = GM.TargetPackage.transform.position;
+				}
+				else
+				{
+					pos = GM.PackageDeliverySpot.transform.position;
+				}
+			}
+
+			Vector3 adjustedPos = GM.GameCamera.GetComponent<Camera>().WorldToScreenPoint(new Vector3(pos.x, pos.y + 1.5f, pos.z));
+
+				
+			if ((Vector3.Dot(transform.forward, (pos - transform.position))) >= 0) 
+			{
+                TCT.localPosition = new Vector3((adjustedPos.x - (Screen.width/2)), (adjustedPos.y - (Screen.height/2)), 0);
+			}
+
+			if(TCT.localPosition.x > (Screen.width/2)-50)
+			{
+				TCT.localPosition = new Vector3((Screen.width/2)-50, TCT.position.y, TCT.position.z);
+			}
+			if(TCT.localPosition.x < -((Screen.width/2)-50))
+			{
+				TCT.localPosition = new Vector3(-((Screen.width/2)-50), TCT.position.y, TCT.position.z);
+			}
+
+			if(TCT.localPosition.y > (Screen.height/2)-50)
+			{
+				TCT.localPosition = new Vector3(TCT.position.x, (Screen.height/2)-50, TCT.position.z);
+			}
+			if(TCT.localPosition.y < -((Screen.height/2)+-50))
+			{
+				TCT.localPosition = new Vector3(TCT.position.x, -((Screen.height/2)-50), TCT.position.z);
+			}
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class RotationArroundZ : MonoBehaviour {
+int skip = 0;
+int sk = 50;
+// Use this for initialization
+void Start () {
+// The int Random.Range excludes its upper bound, so sk ends in 50..99.
+sk += Random.Range(0,50); 
+}
+
+
+}
