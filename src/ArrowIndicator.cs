@@ -37,7 +37,31 @@ public class ArrowIndicator : MonoBehaviour
 
 	public void CheckMission()
 	{
+		if(GM.HasMission == true)
+		{
+			Indicator.gameObject.SetActive(true);
 
+			if(GM.CurrentMissionType == 1)
+			{
+				SetIndicator(CarDeliveryIcon.name);
+			}
+
+			if(GM.CurrentMissionType == 2)
+			{
+				if(GM.HasPackage == false)
+				{
+					SetIndicator(PackageIcon.name);
+				}
+				else
+				{
+					SetIndicator(DollarIcon.name);
+				}
+			}
+		}
+		else
+		{
+			Indicator.gameObject.SetActive(false);
+		}
 	}
 
 	public void Update()

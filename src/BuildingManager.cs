@@ -10,6 +10,7 @@ public class BuildingManager : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
+		LoadPlayerBuildings();
 	}
 	
 	/// <summary>

@@ -9,5 +9,13 @@ void Start () {
 sk += Random.Range(0,50); 
 }
 
+void Update () {
+skip++;
+if (skip > sk) {
+skip = 0;
+transform.Rotate(0f,0f,1f);
+}
+}
+
 
 }

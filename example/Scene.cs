@@ -1,0 +1,207 @@
+// The scene as the engine would load it, built in code: every object that the game's scripts look up
+// by name or tag, the inspector references, the game data (prices, rewards, mission series) and the
+// prefabs that Resources.Load hands out. Art (textures, clips, meshes) is blank placeholders.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using QuickLod;
+using UnityEngine;
+using UnityStandardAssets.Characters.ThirdPerson;
+
+public static class Scene
+{
+	public static void Build()
+	{
+		Engine.Reset();
+		var gm = Add("GameManager", null, "GameManager", typeof(GameManager)).GetComponent<GameManager>();
+		Add("SaveManager", null, null, typeof(SaveManager));
+		Add("SoundManager", null, null, typeof(SoundManager), typeof(AudioSource), typeof(AudioSource), typeof(AudioSource));
+		Add("BuildingManager", null, null, typeof(BuildingManager));
+		var loading = Add("LoadingScreen", null, null, typeof(LoadingScreenScript));
+		loading.SetActive(false);
+		gm.LoadingScreenLoader = loading;
+
+		var player = Player();
+		gm.PlayerCharacter = player;
+		gm.PlayerGameObject = player;
+		var camera = Add("GameCamera", null, null, typeof(Camera), typeof(RCCCarCamera), typeof(GameCameraScript));
+		camera.GetComponent<RCCCarCamera>().playerCar = player.transform;
+		camera.GetComponent<RCCCarCamera>().playerRigid = player.GetComponent<Rigidbody>();
+		gm.UICamera = Add("UICamera", null, null, typeof(Camera)).GetComponent<Camera>();
+		Add("TrafficController", null, null, typeof(TrafficController));
+		Add("ArrowIndicator", null, null, typeof(ArrowIndicator)).GetComponent<ArrowIndicator>().Cam = camera.GetComponent<Camera>();
+		Add("WeaponInformation", null, null, typeof(WeaponInformation));
+		Add("PopMenu", null, null, typeof(PopMenu));
+
+		Ui(gm);
+		Cars(gm);
+		City(gm);
+		GameData(gm);
+
+		Wire();
+		Prefabs();
+	}
+
+	static GameObject Player()
+	{
+		var player = Add("ThirdPersonController", null, "Player", typeof(PlayerManager), typeof(ThirdPersonCharacter),
+			typeof(ThirdPersonUserControl), typeof(Animator), typeof(Rigidbody));
+		Box(player, new Vector3(0, 1, 0), new Vector3(0.6f, 2, 0.6f));
+		var pm = player.GetComponent<PlayerManager>();
+		pm.TPC = player.GetComponent<ThirdPersonCharacter>();
+		pm.TPU = player.GetComponent<ThirdPersonUserControl>();
+		pm.TPC.m_Animator = player.GetComponent<Animator>();
+		foreach (var weapon in new[] { "Pistol", "Rifle", "Shotgun" })
+			for (int i = 1; i <= 4; i++)
+			{
+				var w = Add(weapon + i, player);
+				w.SetActive(false);
+				Add("MuzzleFlash", w, null, typeof(ParticleSystem));
+			}
+		return player;
+	}
+
+	static void Ui(GameManager gm)
+	{
+		var ui = Add("UI Root");
+		foreach (var menu in new[] { "PauseMenu", "MissionsMenu", "WeaponsMenu", "SkillsMenu", "CarShopMenu", "SerieCompleteMenu",
+			"LeveledUp", "RealEstateDoneMenu", "MenuHolder", "MoneyHolder", "GoldbarHolder" })
+			Add(menu, ui).SetActive(false);
+		Add("ShopMenu", ui, null, typeof(ShopScript)).SetActive(false);
+		Add("RealEstateMenu", ui, null, typeof(RealEstateMenu)).SetActive(false);
+		Add("WeaponShop", Find("WeaponsMenu"), null, typeof(WeaponShop));
+		Add("Tutorial", ui, null, typeof(TutorialScript)).SetActive(false);
+		Add("MiniMap", ui, null, typeof(UIMiniMap)).SetActive(false);
+		var missions = Find("MissionsMenu");
+		for (int i = 1; i <= 40; i++) Add("Mission_" + i, missions, null, typeof(UIButton));
+	}
+
+	static void Cars(GameManager gm)
+	{
+		Add("PlayerCarSpawn").transform.position = new Vector3(4, 0, 0);
+		for (int n = 1; n <= 19; n++)
+		{
+			var car = Add("PlayerCarGO_" + n, null, "PlayerCar", typeof(PlayerCar), typeof(RCCCarControllerV2), typeof(RCCCarCameraConfig), typeof(Rigidbody));
+			car.transform.position = new Vector3(-20 - 6 * n, 0, 30);
+			Box(car, new Vector3(0, 0.75f, 0), new Vector3(2, 1.5f, 4.5f));
+			car.GetComponent<PlayerCar>().CarType = n;
+			var door = Add("CarDoor", car, null, typeof(OpenCarDoor));
+			door.transform.localPosition = new Vector3(-1, 0.75f, 0.5f);
+			var waypoints = Add("Waypoints", car);
+			Point("CWP_1", waypoints, -1.4f, 0.4f);
+			Point("CWP_2A", waypoints, -1.6f, 3f);
+			Point("CWP_2B", waypoints, -1.6f, -3f);
+			Point("CWP_3A", waypoints, 1.6f, 3f);
+			Point("CWP_3B", waypoints, 1.6f, -3f);
+			Point("CWP_4", waypoints, 1.6f, 0.4f);
+			if (n >= 16)
+			{
+				Add("BikeKenzo", car, null, typeof(Animator)).SetActive(false);
+				Add("BikeGuy", car, null, typeof(Animator));
+			}
+			car.SetActive(false);
+			typeof(GameManager).GetField("PlayerCarGO_" + n).SetValue(gm, car);
+		}
+		gm.PlayerCar = Find("PlayerCarGO_1");
+	}
+
+	static void City(GameManager gm)
+	{
+		for (int i = 1; i <= 3; i++) Add("PackageSpawnPoint_" + i, null, "PackageSpawnPoint").transform.position = new Vector3(40 * i, 0, -40);
+		for (int i = 1; i <= 2; i++) Add("CarDeliverySpot", null, "CarDeliverySpot").transform.position = new Vector3(-60 * i, 0, -60);
+	}
+
+	static void GameData(GameManager gm)
+	{
+		gm.MS = new GameManager.MissionSettings();
+		int[] prices = { 0, 500, 800, 1200, 1500, 2000, 2500, 3000, 4000, 5000, 6000, 7500, 9000, 11000, 13000, 15000 };
+		for (int i = 1; i <= 15; i++) typeof(GameManager).GetField("CarBuyPrice_" + i).SetValue(gm, prices[i]);
+		gm.MissionSerieRewards = new int[41];
+		for (int s = 0; s < 40; s++)
+		{
+			gm.MissionSerieRewards[s] = 100 + 50 * s;
+			var codes = Enumerable.Range(0, 3 + s / 10).Select(i => 1 + (s + i) % 3).ToArray();
+			typeof(GameManager.MissionSettings).GetField("MissionArray_" + s).SetValue(gm.MS, codes);
+		}
+	}
+
+	static void Prefabs()
+	{
+	}
+
+	// ---- building blocks ----
+
+	static GameObject Add(string name, GameObject parent = null, string tag = null, params Type[] components)
+	{
+		var g = new GameObject(name);
+		if (tag != null) g.tag = tag;
+		if (parent != null) g.transform.parent = parent.transform;
+		foreach (var c in components) g.AddComponent(c);
+		return g;
+	}
+
+	static void Point(string name, GameObject parent, float x, float z)
+	{
+		Add(name, parent).transform.localPosition = new Vector3(x, 0, z);
+	}
+
+	static BoxCollider Box(GameObject g, Vector3 center, Vector3 size, bool trigger = false)
+	{
+		var box = g.AddComponent<BoxCollider>();
+		box.center = center;
+		box.size = size;
+		box.isTrigger = trigger;
+		return box;
+	}
+
+	static GameObject Find(string name) { return Engine.Objects.FirstOrDefault(g => g.name == name); }
+
+	/// <summary>
+	/// The inspector pass: each still-null public reference of the game's scripts points at the object
+	/// named after the field (in the owner's hierarchy first), or at the only instance of its type, or
+	/// at a new child named after the field. Clips and textures get blank placeholders.
+	/// </summary>
+	static void Wire()
+	{
+		built = Engine.Objects.SelectMany(g => g.GetComponents<Component>()).ToList();
+		for (int pass = 0; pass < 3; pass++)
+			foreach (var owner in Engine.Objects.ToList().SelectMany(g => g.GetComponents<MonoBehaviour>()).ToList())
+			{
+				if (owner.GetType().Assembly != typeof(GameManager).Assembly) continue;
+				foreach (var f in owner.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+				{
+					if (f.GetValue(owner) is object v && !(v is UnityEngine.Object o && o == null)) continue;
+					if (f.GetCustomAttribute<HideInInspector>() != null) continue;
+					var value = Reference(owner.gameObject, f.Name, f.FieldType);
+					if (value != null) f.SetValue(owner, value);
+				}
+			}
+	}
+
+	static List<Component> built;
+
+	static object Reference(GameObject owner, string name, Type type)
+	{
+		if (type == typeof(AudioClip)) return new AudioClip { name = name };
+		if (type == typeof(Texture2D)) return new Texture2D(name);
+		bool isGameObject = type == typeof(GameObject);
+		if (!isGameObject && !typeof(Component).IsAssignableFrom(type)) return null;
+		var named = owner.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject).FirstOrDefault(g => g.name == name);
+		if (named == null)
+		{
+			var all = Engine.Objects.Where(g => g.name == name).ToList();
+			if (all.Count == 1) named = all[0];
+		}
+		if (named != null && (isGameObject || named.GetComponent(type) != null))
+			return isGameObject ? (object)named : named.GetComponent(type);
+		if (!isGameObject)
+		{
+			var instances = built.Where(type.IsInstanceOfType).ToList();
+			if (instances.Count == 1) return instances[0];
+			if (type.IsAbstract || type == typeof(MonoBehaviour)) return null;
+		}
+		var child = Add(name, owner);
+		return isGameObject ? (object)child : child.AddComponent(type);
+	}
+}
