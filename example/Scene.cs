@@ -110,6 +110,71 @@ public static class Scene
 	{
 		for (int i = 1; i <= 3; i++) Add("PackageSpawnPoint_" + i, null, "PackageSpawnPoint").transform.position = new Vector3(40 * i, 0, -40);
 		for (int i = 1; i <= 2; i++) Add("CarDeliverySpot", null, "CarDeliverySpot").transform.position = new Vector3(-60 * i, 0, -60);
+
+		// Buildings of types 1, 3 and 4 that can be taken over, and the garage's entrance.
+		var buildings = new List<GameObject>();
+		int[] types = { 1, 3, 4 };
+		for (int i = 1; i <= 3; i++)
+		{
+			var b = Add("Building_" + i, null, "Building", typeof(BuildingScript), typeof(MeshRenderer));
+			b.transform.position = new Vector3(30 * i, 0, 60);
+			Box(b, new Vector3(0, 2, 0), new Vector3(8, 4, 8), true);
+			b.GetComponent<BuildingScript>().BuildingID = i;
+			b.GetComponent<BuildingScript>().BuildingType = types[i - 1];
+			buildings.Add(b);
+		}
+		Find("BuildingManager").GetComponent<BuildingManager>().AllBuildings = buildings.ToArray();
+		var garage = Add("GarageEntrance", null, null, typeof(BuildingScript), typeof(MeshRenderer));
+		garage.transform.position = new Vector3(-30, 0, 60);
+		Box(garage, new Vector3(0, 2, 0), new Vector3(8, 4, 8), true);
+		garage.GetComponent<BuildingScript>().BuildingID = 100;
+		garage.GetComponent<BuildingScript>().BuildingType = 2;
+
+		// The shootout interior, far from the streets: two enemy layouts and two ways in.
+		var area = Add("BuildingArea_1_1", null, null, typeof(BuildingAreaScript));
+		area.transform.position = new Vector3(0, 0, 500);
+		var bas = area.GetComponent<BuildingAreaScript>();
+		bas.EnterExit1 = Add("EnterExit1", area);
+		bas.EnterExit2 = Add("EnterExit2", area);
+		bas.EnterExit2.transform.localPosition = new Vector3(4, 0, 0);
+		bas.Setups = new GameObject[2];
+		for (int s = 0; s < 2; s++)
+		{
+			var setup = Add("Setup_" + (s + 1), area, null, typeof(BuildingSetups));
+			var points = new GameObject[3];
+			for (int i = 0; i < 3; i++)
+			{
+				points[i] = Add("GangsterSpawnpoint_" + (i + 1), setup);
+				points[i].transform.localPosition = new Vector3(-4 + 4 * i, 0, 15 + 2 * s);
+				points[i].transform.localEulerAngles = new Vector3(0, 180, 0);
+			}
+			setup.GetComponent<BuildingSetups>().GangsterSpawnpoints = points;
+			bas.Setups[s] = setup;
+		}
+		Trigger("ExitBuildingArea", area, new Vector3(0, 0, -3));
+
+		// The garage's interior with a stand for each car that can be bought.
+		var showroom = Add("BuildingAreaGarage", null, null, typeof(BuildingAreaScript));
+		showroom.transform.position = new Vector3(0, 0, 800);
+		showroom.GetComponent<BuildingAreaScript>().EnterExit1 = Add("EnterExit1", showroom);
+		for (int i = 1; i <= 15; i++) Trigger("GarageBuyCar_" + i, showroom, new Vector3(-30 + 4 * i, 0, 6));
+		Trigger("ExitBuildingArea", showroom, new Vector3(0, 0, -3));
+
+		// Mission starts and pickups on the streets.
+		Trigger("StartMission_StealCar", null, new Vector3(-10, 0, -10));
+		Trigger("StartMission_Package", null, new Vector3(-10, 0, -20));
+		Trigger("StartMission_ShootoutRestaurant", null, new Vector3(-10, 0, -30));
+		Trigger("StartMission_ShootoutBar", null, new Vector3(-10, 0, -40));
+		Trigger("Suitcase", null, new Vector3(10, 0, -10));
+		Trigger("PhoneBoothMissions", null, new Vector3(10, 0, -20));
+	}
+
+	static GameObject Trigger(string name, GameObject parent, Vector3 localPosition)
+	{
+		var g = Add(name, parent);
+		g.transform.localPosition = localPosition;
+		Box(g, new Vector3(0, 1, 0), new Vector3(2, 2, 2), true);
+		return g;
 	}
 
 	static void GameData(GameManager gm)

@@ -472,7 +472,7 @@ public class GameManager : MonoBehaviour {
             if(CheckLastMissionTime > 300f)
             {
                 CheckLastMissionTime = 0;
-                POPM.NewPopMenu(4, true, 0, "Try doing missions.\nYou will make good money!");
+                POPM.NewPopMenu(4, true, 0, "Try doing missions.\nYou will make good money!", null, true);
             }
         }
 

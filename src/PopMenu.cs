@@ -102,6 +102,7 @@ public class PopMenu : MonoBehaviour {
 		Layout_1.SetActive(false);
 		Layout_2.SetActive(false);
 		Layout_3.SetActive(false);
+		Layout_4.SetActive(false);
 		
 		if(Layout == 1) {
 			Txt = Layout_1_txt.GetComponent<UILabel>();
