@@ -14,9 +14,9 @@ public static class Scene
 	public static void Build()
 	{
 		Engine.Reset();
+		Add("SoundManager", null, null, typeof(SoundManager), typeof(AudioSource), typeof(AudioSource), typeof(AudioSource));
 		var gm = Add("GameManager", null, "GameManager", typeof(GameManager)).GetComponent<GameManager>();
 		Add("SaveManager", null, null, typeof(SaveManager));
-		Add("SoundManager", null, null, typeof(SoundManager), typeof(AudioSource), typeof(AudioSource), typeof(AudioSource));
 		Add("BuildingManager", null, null, typeof(BuildingManager));
 		var loading = Add("LoadingScreen", null, null, typeof(LoadingScreenScript));
 		loading.SetActive(false);
@@ -32,7 +32,6 @@ public static class Scene
 		Add("TrafficController", null, null, typeof(TrafficController));
 		Add("ArrowIndicator", null, null, typeof(ArrowIndicator)).GetComponent<ArrowIndicator>().Cam = camera.GetComponent<Camera>();
 		Add("WeaponInformation", null, null, typeof(WeaponInformation));
-		Add("PopMenu", null, null, typeof(PopMenu));
 
 		Ui(gm);
 		Cars(gm);
@@ -62,19 +61,106 @@ public static class Scene
 		return player;
 	}
 
+	/// <summary>The user interface: menus start hidden; their buttons and labels sit where the code looks for them.</summary>
 	static void Ui(GameManager gm)
 	{
 		var ui = Add("UI Root");
-		foreach (var menu in new[] { "PauseMenu", "MissionsMenu", "WeaponsMenu", "SkillsMenu", "CarShopMenu", "SerieCompleteMenu",
-			"LeveledUp", "RealEstateDoneMenu", "MenuHolder", "MoneyHolder", "GoldbarHolder" })
+		foreach (var menu in new[] { "PauseMenu", "MissionsMenu", "SkillsMenu", "CarShopMenu", "SerieCompleteMenu", "LeveledUp",
+			"RealEstateDoneMenu", "MenuHolder", "MenuHolderInfo", "MoneyHolder", "GoldbarHolder", "WantedLevel_1", "WantedLevel_2", "WantedLevel_3" })
 			Add(menu, ui).SetActive(false);
-		Add("ShopMenu", ui, null, typeof(ShopScript)).SetActive(false);
-		Add("RealEstateMenu", ui, null, typeof(RealEstateMenu)).SetActive(false);
-		Add("WeaponShop", Find("WeaponsMenu"), null, typeof(WeaponShop));
-		Add("Tutorial", ui, null, typeof(TutorialScript)).SetActive(false);
+		foreach (var button in new[] { "PauseMenuButton_MissionInfo", "PauseMenuButton_Missions" }) Add(button, Find("PauseMenu"));
+		foreach (var holder in new[] { "MissionSliderHolder", "InfoBGHolder", "RewardBGHolder", "PlaySeriesButton", "QuitMissionButton" })
+			Add(holder, Find("MissionsMenu"));
+		Add("TempSerieInfo", Find("InfoBGHolder"), null, typeof(UILabel));
+		Add("TempSerieReward", Find("RewardBGHolder"), null, typeof(UILabel));
+		for (int i = 1; i <= 40; i++) Add("Mission_" + i, Find("MissionSliderHolder"), null, typeof(UIButton));
+		for (int i = 1; i <= 15; i++) Add("Car_" + i, Find("CarShopMenu"));
+		foreach (var label in new[] { "SerieCompleteMoneyRewardLabel", "SerieCompleteTotalMoneyLabel", "SerieCompleteTotalGoldbarsLabel",
+			"SerieCompleteTotalSkillpoints", "SerieCompleteTotalEnemiesKilled", "SerieCompleteTotalCarsStolen" })
+			Add(label, Find("SerieCompleteMenu"), null, typeof(UILabel));
+		foreach (var label in new[] { "SkillMenuHealthLabel", "SkillMenuStaminaLabel", "SkillMenuAimingLabel", "SkillMenuSkillPointsLabel", "SkillMenuLevelLabel" })
+			Add(label, Find("SkillsMenu"), null, typeof(UILabel));
+		var shop = Add("ShopMenu", ui, null, typeof(ShopScript));
+		Add("Tab1", shop).SetActive(false);
+		Add("Tab2", shop).SetActive(false);
+		shop.SetActive(false);
 		Add("MiniMap", ui, null, typeof(UIMiniMap)).SetActive(false);
-		var missions = Find("MissionsMenu");
-		for (int i = 1; i <= 40; i++) Add("Mission_" + i, missions, null, typeof(UIButton));
+		var pooled = new GameObject[4];
+		for (int i = 0; i < 4; i++)
+		{
+			pooled[i] = Add("PooledLabel_" + (i + 1), ui, null, typeof(UILabel), typeof(PooledLabelScript));
+			Add("DollarsIcon", pooled[i], null, typeof(UISprite));
+			pooled[i].SetActive(false);
+		}
+		gm.PooledLabelArray = pooled;
+		var effects = Add("ImpactEffects");
+		for (int t = 1; t <= 9; t++)
+		{
+			var ring = new GameObject[10];
+			for (int i = 0; i < 10; i++) ring[i] = Add("Impact_" + t + "_" + (i + 1), effects, null, typeof(ParticleSystem));
+			typeof(GameManager).GetField("ImpactArray_" + t).SetValue(gm, ring);
+		}
+		foreach (var controls in new[] { "WalkingControls", "DrivingControls", "CombatControls" }) Add(controls, ui);
+		foreach (var label in new[] { "AmmoInClipLabel", "AmmoInInventoryLabel", "healthLabel", "armorLabel" })
+			Add(label, Find("CombatControls"), null, typeof(UILabel));
+
+		WeaponsMenu(ui);
+		RealEstate(ui);
+		Popups(ui);
+
+		var tutorial = Add("Tutorial", ui, null, typeof(TutorialScript));
+		Add("SmallTextLabel", Add("SmallWindow", tutorial), null, typeof(UILabel));
+		Add("BigTextLabel", Add("BigWindow", tutorial), null, typeof(UILabel));
+		Find("SmallWindow").SetActive(false);
+		Find("BigWindow").SetActive(false);
+		tutorial.SetActive(false);
+	}
+
+	static void WeaponsMenu(GameObject ui)
+	{
+		var menu = Add("WeaponsMenu", ui, null, typeof(WeaponShop));
+		Add("BuyEquipLabel", Add("BuyEquipButton", menu), null, typeof(UILabel));
+		for (int i = 1; i <= 4; i++) Add("Button_" + i, menu, null, typeof(UISprite), typeof(UIButton));
+		menu.SetActive(false);
+	}
+
+	static void RealEstate(GameObject ui)
+	{
+		var menu = Add("RealEstateMenu", ui, null, typeof(RealEstateMenu));
+		for (int i = 1; i <= 6; i++)
+		{
+			var button = Add("Button_Item_" + i, menu);
+			foreach (var label in new[] { "NameLabel", "TimeLabel", "ProfitLabel", "Price" }) Add("Item_" + i + "_" + label, button, null, typeof(UILabel));
+			Add("Item_" + i, button, null, typeof(UITexture));
+			var slot = Add("GO_Slot_" + i, menu);
+			Add("Slot_" + i, slot, null, typeof(UITexture));
+			Add("Slot_" + i + "_Timer", slot, null, typeof(UILabel));
+		}
+		var rem = menu.GetComponent<RealEstateMenu>();
+		int[] rewards = { 5, 15, 45, 100, 200, 300 };
+		for (int i = 1; i <= 6; i++)
+		{
+			typeof(RealEstateMenu).GetField("SuperMarket_Item_" + i + "_Reward").SetValue(rem, rewards[i - 1]);
+			typeof(RealEstateMenu).GetField("Restaurant_Item_" + i + "_Reward").SetValue(rem, rewards[i - 1] * 2);
+			typeof(RealEstateMenu).GetField("Bar_Item_" + i + "_Reward").SetValue(rem, rewards[i - 1] * 3);
+		}
+		menu.SetActive(false);
+	}
+
+	static void Popups(GameObject ui)
+	{
+		var pop = Add("PopMenu", ui, null, typeof(PopMenu));
+		for (int n = 1; n <= 3; n++)
+		{
+			var layout = Add("Layout_" + n, pop);
+			Add("Layout_" + n + "_txt", layout, null, typeof(UILabel));
+			Add("Layout_" + n + "_Image", layout, null, typeof(UITexture));
+			foreach (var button in new[] { "AcceptButton", "DeclineButton", "ContinueButton" }) Add("Layout_" + n + "_" + button, layout);
+		}
+		Add("Layout_2_AcceptText", Find("Layout_2_AcceptButton"), null, typeof(UILabel));
+		Add("Layout_2_DeclineText", Find("Layout_2_DeclineButton"), null, typeof(UILabel));
+		Add("Layout_4_txt", Add("Layout_4", pop), null, typeof(UILabel));
+		pop.SetActive(false);
 	}
 
 	static void Cars(GameManager gm)
@@ -82,28 +168,36 @@ public static class Scene
 		Add("PlayerCarSpawn").transform.position = new Vector3(4, 0, 0);
 		for (int n = 1; n <= 19; n++)
 		{
-			var car = Add("PlayerCarGO_" + n, null, "PlayerCar", typeof(PlayerCar), typeof(RCCCarControllerV2), typeof(RCCCarCameraConfig), typeof(Rigidbody));
+			var car = Car("PlayerCarGO_" + n, n);
 			car.transform.position = new Vector3(-20 - 6 * n, 0, 30);
-			Box(car, new Vector3(0, 0.75f, 0), new Vector3(2, 1.5f, 4.5f));
-			car.GetComponent<PlayerCar>().CarType = n;
-			var door = Add("CarDoor", car, null, typeof(OpenCarDoor));
-			door.transform.localPosition = new Vector3(-1, 0.75f, 0.5f);
-			var waypoints = Add("Waypoints", car);
-			Point("CWP_1", waypoints, -1.4f, 0.4f);
-			Point("CWP_2A", waypoints, -1.6f, 3f);
-			Point("CWP_2B", waypoints, -1.6f, -3f);
-			Point("CWP_3A", waypoints, 1.6f, 3f);
-			Point("CWP_3B", waypoints, 1.6f, -3f);
-			Point("CWP_4", waypoints, 1.6f, 0.4f);
-			if (n >= 16)
-			{
-				Add("BikeKenzo", car, null, typeof(Animator)).SetActive(false);
-				Add("BikeGuy", car, null, typeof(Animator));
-			}
 			car.SetActive(false);
 			typeof(GameManager).GetField("PlayerCarGO_" + n).SetValue(gm, car);
 		}
 		gm.PlayerCar = Find("PlayerCarGO_1");
+	}
+
+	/// <summary>A drivable car: types 16 to 19 are motorcycles with their riders.</summary>
+	static GameObject Car(string name, int type)
+	{
+		var car = Add(name, null, "PlayerCar", typeof(PlayerCar), typeof(RCCCarControllerV2), typeof(RCCCarCameraConfig), typeof(Rigidbody));
+		Box(car, new Vector3(0, 0.75f, 0), new Vector3(2, 1.5f, 4.5f));
+		car.GetComponent<PlayerCar>().CarType = type;
+		car.GetComponent<PlayerCar>().CarReward = 100 + 25 * type;
+		var door = Add("CarDoor", car, null, typeof(OpenCarDoor));
+		door.transform.localPosition = new Vector3(-1, 0.75f, 0.5f);
+		var waypoints = Add("Waypoints", car);
+		Point("CWP_1", waypoints, -1.4f, 0.4f);
+		Point("CWP_2A", waypoints, -1.6f, 3f);
+		Point("CWP_2B", waypoints, -1.6f, -3f);
+		Point("CWP_3A", waypoints, 1.6f, 3f);
+		Point("CWP_3B", waypoints, 1.6f, -3f);
+		Point("CWP_4", waypoints, 1.6f, 0.4f);
+		if (type >= 16)
+		{
+			Add("BikeKenzo", car, null, typeof(Animator)).SetActive(false);
+			Add("BikeGuy", car, null, typeof(Animator));
+		}
+		return car;
 	}
 
 	static void City(GameManager gm)
@@ -167,6 +261,7 @@ public static class Scene
 		Trigger("StartMission_ShootoutBar", null, new Vector3(-10, 0, -40));
 		Trigger("Suitcase", null, new Vector3(10, 0, -10));
 		Trigger("PhoneBoothMissions", null, new Vector3(10, 0, -20));
+		Trigger("PhoneBooth", null, new Vector3(10, 0, -30)).AddComponent<PhoneBoothRingingTrigger>();
 	}
 
 	static GameObject Trigger(string name, GameObject parent, Vector3 localPosition)
@@ -180,19 +275,47 @@ public static class Scene
 	static void GameData(GameManager gm)
 	{
 		gm.MS = new GameManager.MissionSettings();
-		int[] prices = { 0, 500, 800, 1200, 1500, 2000, 2500, 3000, 4000, 5000, 6000, 7500, 9000, 11000, 13000, 15000 };
-		for (int i = 1; i <= 15; i++) typeof(GameManager).GetField("CarBuyPrice_" + i).SetValue(gm, prices[i]);
-		gm.MissionSerieRewards = new int[41];
-		for (int s = 0; s < 40; s++)
-		{
-			gm.MissionSerieRewards[s] = 100 + 50 * s;
-			var codes = Enumerable.Range(0, 3 + s / 10).Select(i => 1 + (s + i) % 3).ToArray();
-			typeof(GameManager.MissionSettings).GetField("MissionArray_" + s).SetValue(gm.MS, codes);
-		}
+		gm.CurrentMissionSerie = new int[0];
+		for (int i = 1; i <= 15; i++) typeof(GameManager).GetField("CarBuyPrice_" + i).SetValue(gm, 100 * i);
+		// Serie N is MissionArray_(N-1) of mission codes (1 car robbery, 2 delivery, 3 shootout) and pays MissionSerieRewards[N].
+		gm.MissionSerieRewards = Enumerable.Range(0, 41).Select(n => 100 * n).ToArray();
+		var series = new List<int[]> { new[] { 2, 2 }, new[] { 1, 2, 3 }, new[] { 3, 2, 1, 2 } };
+		for (int k = 3; k < 40; k++) series.Add(Enumerable.Range(0, 2 + k % 3).Select(i => (k + i) % 3 + 1).ToArray());
+		for (int k = 0; k < 40; k++) typeof(GameManager.MissionSettings).GetField("MissionArray_" + k).SetValue(gm.MS, series[k]);
 	}
 
+	/// <summary>The prefabs that Resources.Load hands out; their references stay inside their own hierarchy.</summary>
 	static void Prefabs()
 	{
+		for (int n = 1; n <= 19; n++) Prefab("Cars/Car_" + n, Car("Car_" + n, n));
+		for (int n = 1; n <= 12; n++)
+		{
+			var package = Add("Package_" + n);
+			Box(package, new Vector3(0, 0.5f, 0), Vector3.one, true);
+			Prefab("MissionItems/Packages/Package_" + n, package);
+		}
+
+		var gangster = Add("Gangster_1", null, "EnemyGangster", typeof(EnemyGangster), typeof(Rigidbody));
+		var colliders = Add("Colliders", gangster, "EnemyGangster");
+		Box(colliders, new Vector3(0, 1, 0), new Vector3(0.8f, 2, 0.8f));
+		var character = Add("Character", gangster, null, typeof(Animator));
+		foreach (var weapon in new[] { "Pistol", "Shotgun", "TommyGun" })
+			Add("MuzzleFlash", Add(weapon, character), null, typeof(ParticleSystem));
+		Prefab("Gangsters/Gangster_1", gangster);
+
+		var police = Add("Police_1", null, "Police", typeof(AiEnemy), typeof(Animation), typeof(Rigidbody));
+		Box(police, new Vector3(0, 1, 0), new Vector3(0.8f, 2, 0.8f));
+		Add("MuzzleFlash", police, null, typeof(ParticleSystem));
+		Prefab("Gangsters/Police_1", police);
+	}
+
+	static void Prefab(string path, GameObject root)
+	{
+		foreach (var owner in root.GetComponentsInChildren<MonoBehaviour>(true))
+			foreach (var f in InspectorFields(owner))
+				if (f.FieldType == typeof(GameObject) || f.FieldType == typeof(Texture2D) || f.FieldType == typeof(AudioClip))
+					f.SetValue(owner, Reference(owner.gameObject, f.Name, f.FieldType));
+		Resources.Register(path, root);
 	}
 
 	// ---- building blocks ----
@@ -233,15 +356,20 @@ public static class Scene
 		for (int pass = 0; pass < 3; pass++)
 			foreach (var owner in Engine.Objects.ToList().SelectMany(g => g.GetComponents<MonoBehaviour>()).ToList())
 			{
-				if (owner.GetType().Assembly != typeof(GameManager).Assembly) continue;
-				foreach (var f in owner.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+				foreach (var f in InspectorFields(owner))
 				{
-					if (f.GetValue(owner) is object v && !(v is UnityEngine.Object o && o == null)) continue;
-					if (f.GetCustomAttribute<HideInInspector>() != null) continue;
 					var value = Reference(owner.gameObject, f.Name, f.FieldType);
 					if (value != null) f.SetValue(owner, value);
 				}
 			}
+	}
+
+	/// <summary>The still-null public references of a game script that the inspector shows.</summary>
+	static IEnumerable<FieldInfo> InspectorFields(MonoBehaviour owner)
+	{
+		if (owner.GetType().Assembly != typeof(GameManager).Assembly) return new FieldInfo[0];
+		return owner.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f =>
+			f.GetCustomAttribute<HideInInspector>() == null && (f.GetValue(owner) is not object v || v is UnityEngine.Object o && o == null)).ToList();
 	}
 
 	static List<Component> built;

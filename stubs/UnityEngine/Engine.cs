@@ -52,10 +52,9 @@ namespace UnityEngine
 			Time.deltaTime = 1f / 60f;
 			Time.time += Time.deltaTime;
 			var live = Behaviours().ToList();
-			foreach (var b in live)
-				if (!b.started && IsRunning(b)) { b.started = true; Call(b, "Start"); }
-			foreach (var b in live) if (IsRunning(b)) Call(b, "FixedUpdate");
-			foreach (var b in live) if (IsRunning(b)) Call(b, "Update");
+			foreach (var b in live) Run(b, null);
+			foreach (var b in live) Run(b, "FixedUpdate");
+			foreach (var b in live) Run(b, "Update");
 			foreach (var m in live.OfType<MonoBehaviour>())
 				foreach (var co in m.coroutines.ToList())
 				{
@@ -63,7 +62,7 @@ namespace UnityEngine
 					co.Step(true);
 					if (co.done) m.coroutines.Remove(co);
 				}
-			foreach (var b in live) if (IsRunning(b)) Call(b, "LateUpdate");
+			foreach (var b in live) Run(b, "LateUpdate");
 			foreach (var o in destroyQueue.ToList()) DestroyNow(o);
 			destroyQueue.Clear();
 			Input.keys.Clear();
@@ -77,6 +76,14 @@ namespace UnityEngine
 		static IEnumerable<Behaviour> Behaviours()
 		{
 			return scene.ToList().Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.OfType<Behaviour>());
+		}
+
+		/// <summary>A running script gets its Start before any of its updates.</summary>
+		static void Run(Behaviour b, string message)
+		{
+			if (!IsRunning(b)) return;
+			if (!b.started) { b.started = true; Call(b, "Start"); }
+			if (message != null && IsRunning(b)) Call(b, message);
 		}
 
 		static bool IsRunning(Behaviour b) { return !b.destroyed && b.enabledValue && b.gameObject.activeInHierarchy; }
