@@ -17,7 +17,6 @@ public static class Scene
 		Add("SoundManager", null, null, typeof(SoundManager), typeof(AudioSource), typeof(AudioSource), typeof(AudioSource));
 		var gm = Add("GameManager", null, "GameManager", typeof(GameManager)).GetComponent<GameManager>();
 		Add("SaveManager", null, null, typeof(SaveManager));
-		Add("BuildingManager", null, null, typeof(BuildingManager));
 		var loading = Add("LoadingScreen", null, null, typeof(LoadingScreenScript));
 		loading.SetActive(false);
 		gm.LoadingScreenLoader = loading;
@@ -30,12 +29,13 @@ public static class Scene
 		camera.GetComponent<RCCCarCamera>().playerRigid = player.GetComponent<Rigidbody>();
 		gm.UICamera = Add("UICamera", null, null, typeof(Camera)).GetComponent<Camera>();
 		Add("TrafficController", null, null, typeof(TrafficController));
-		Add("ArrowIndicator", null, null, typeof(ArrowIndicator)).GetComponent<ArrowIndicator>().Cam = camera.GetComponent<Camera>();
+		camera.AddComponent<ArrowIndicator>().Cam = camera.GetComponent<Camera>();
 		Add("WeaponInformation", null, null, typeof(WeaponInformation));
 
 		Ui(gm);
 		Cars(gm);
 		City(gm);
+		AiPedestrians();
 		GameData(gm);
 
 		Wire();
@@ -185,16 +185,15 @@ public static class Scene
 		car.GetComponent<PlayerCar>().CarReward = 100 + 25 * type;
 		var door = Add("CarDoor", car, null, typeof(OpenCarDoor));
 		door.transform.localPosition = new Vector3(-1, 0.75f, 0.5f);
+		door.GetComponent<OpenCarDoor>().RotateTowards = new Vector3(0, 70, 0);
 		var waypoints = Add("Waypoints", car);
-		Point("CWP_1", waypoints, -1.4f, 0.4f);
-		Point("CWP_2A", waypoints, -1.6f, 3f);
-		Point("CWP_2B", waypoints, -1.6f, -3f);
-		Point("CWP_3A", waypoints, 1.6f, 3f);
-		Point("CWP_3B", waypoints, 1.6f, -3f);
-		Point("CWP_4", waypoints, 1.6f, 0.4f);
+		car.GetComponent<PlayerCar>().CWP = new[] { Point("CWP_1", waypoints, -1.4f, 0.4f), Point("CWP_2A", waypoints, -1.6f, 3f),
+			Point("CWP_2B", waypoints, -1.6f, -3f), Point("CWP_3A", waypoints, 1.6f, 3f), Point("CWP_3B", waypoints, 1.6f, -3f),
+			Point("CWP_4", waypoints, 1.6f, 0.4f) };
 		if (type >= 16)
 		{
-			Add("BikeKenzo", car, null, typeof(Animator)).SetActive(false);
+			car.GetComponent<PlayerCar>().BikeKenzo = Add("BikeKenzo", car, null, typeof(Animator));
+			car.GetComponent<PlayerCar>().BikeKenzo.SetActive(false);
 			Add("BikeGuy", car, null, typeof(Animator));
 		}
 		return car;
@@ -217,7 +216,7 @@ public static class Scene
 			b.GetComponent<BuildingScript>().BuildingType = types[i - 1];
 			buildings.Add(b);
 		}
-		Find("BuildingManager").GetComponent<BuildingManager>().AllBuildings = buildings.ToArray();
+		Add("BuildingManager", null, null, typeof(BuildingManager)).GetComponent<BuildingManager>().AllBuildings = buildings.ToArray();
 		var garage = Add("GarageEntrance", null, null, typeof(BuildingScript), typeof(MeshRenderer));
 		garage.transform.position = new Vector3(-30, 0, 60);
 		Box(garage, new Vector3(0, 2, 0), new Vector3(8, 4, 8), true);
@@ -239,7 +238,7 @@ public static class Scene
 			for (int i = 0; i < 3; i++)
 			{
 				points[i] = Add("GangsterSpawnpoint_" + (i + 1), setup);
-				points[i].transform.localPosition = new Vector3(-4 + 4 * i, 0, 15 + 2 * s);
+				points[i].transform.localPosition = new Vector3(-3 + 3 * i, 0, 5 + s);
 				points[i].transform.localEulerAngles = new Vector3(0, 180, 0);
 			}
 			setup.GetComponent<BuildingSetups>().GangsterSpawnpoints = points;
@@ -262,6 +261,19 @@ public static class Scene
 		Trigger("Suitcase", null, new Vector3(10, 0, -10));
 		Trigger("PhoneBoothMissions", null, new Vector3(10, 0, -20));
 		Trigger("PhoneBooth", null, new Vector3(10, 0, -30)).AddComponent<PhoneBoothRingingTrigger>();
+	}
+
+	/// <summary>The walking AI pedestrians (tag AiPedestrian): the first stands in the street ahead of the player's start, facing it.</summary>
+	static void AiPedestrians()
+	{
+		var ped = Add("AiPedestrian_1", null, "AiPedestrian", typeof(Rigidbody), typeof(LodObjectReplacement), typeof(AiManager));
+		ped.transform.position = new Vector3(0, 0, 8);
+		ped.transform.eulerAngles = new Vector3(0, 180, 0);
+		ped.GetComponent<AiManager>().IsVehicle = false;
+		ped.GetComponent<LodObjectReplacement>().Lods = new[] { new LodObjectReplacement.LodInfo { Lod = Add("Pedestrian", ped, null, typeof(Animation)) } };
+		var colliders = Add("CollidersHolder", ped);
+		Box(colliders, new Vector3(0, 1.5f, 0), new Vector3(1.2f, 3, 1.2f));
+		ped.GetComponent<AiManager>().CollidersHolder = colliders;
 	}
 
 	static GameObject Trigger(string name, GameObject parent, Vector3 localPosition)
@@ -297,7 +309,7 @@ public static class Scene
 
 		var gangster = Add("Gangster_1", null, "EnemyGangster", typeof(EnemyGangster), typeof(Rigidbody));
 		var colliders = Add("Colliders", gangster, "EnemyGangster");
-		Box(colliders, new Vector3(0, 1, 0), new Vector3(0.8f, 2, 0.8f));
+		Box(colliders, new Vector3(0, 1.5f, 0), new Vector3(1.2f, 3, 1.2f));
 		var character = Add("Character", gangster, null, typeof(Animator));
 		foreach (var weapon in new[] { "Pistol", "Shotgun", "TommyGun" })
 			Add("MuzzleFlash", Add(weapon, character), null, typeof(ParticleSystem));
@@ -324,14 +336,21 @@ public static class Scene
 	{
 		var g = new GameObject(name);
 		if (tag != null) g.tag = tag;
-		if (parent != null) g.transform.parent = parent.transform;
+		if (parent != null)
+		{
+			g.transform.parent = parent.transform;
+			g.transform.localPosition = Vector3.zero;
+			g.transform.localRotation = Quaternion.identity;
+		}
 		foreach (var c in components) g.AddComponent(c);
 		return g;
 	}
 
-	static void Point(string name, GameObject parent, float x, float z)
+	static GameObject Point(string name, GameObject parent, float x, float z)
 	{
-		Add(name, parent).transform.localPosition = new Vector3(x, 0, z);
+		var g = Add(name, parent);
+		g.transform.localPosition = new Vector3(x, 0, z);
+		return g;
 	}
 
 	static BoxCollider Box(GameObject g, Vector3 center, Vector3 size, bool trigger = false)
@@ -368,8 +387,9 @@ public static class Scene
 	static IEnumerable<FieldInfo> InspectorFields(MonoBehaviour owner)
 	{
 		if (owner.GetType().Assembly != typeof(GameManager).Assembly) return new FieldInfo[0];
+		// A car's BikeKenzo and an AI's BikeGuy stay empty: a set one marks a motorcycle (set in Car).
 		return owner.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f =>
-			f.GetCustomAttribute<HideInInspector>() == null && (f.GetValue(owner) is not object v || v is UnityEngine.Object o && o == null)).ToList();
+			f.GetCustomAttribute<HideInInspector>() == null && !(owner is PlayerCar && f.Name == "BikeKenzo") && !(owner is AiManager && f.Name == "BikeGuy") && (f.GetValue(owner) is not object v || v is UnityEngine.Object o && o == null)).ToList();
 	}
 
 	static List<Component> built;

@@ -229,6 +229,7 @@ public class AiPedestrianScript : MonoBehaviour
 						if(distim > AddRandomnessToTimer)
 						{
 							distim = 0;
+							StartCoroutine(CheckCollision());
 						}
 						
 						if(ColDetected == false)

@@ -59,7 +59,15 @@ namespace UnityEngine
 				foreach (var co in m.coroutines.ToList())
 				{
 					if (m.destroyed || !m.gameObject.activeInHierarchy) break;
-					co.Step(true);
+					try
+					{
+						co.Step(true);
+					}
+					catch (Exception e)
+					{
+						co.done = true;
+						Report(e);
+					}
 					if (co.done) m.coroutines.Remove(co);
 				}
 			foreach (var b in live) Run(b, "LateUpdate");
