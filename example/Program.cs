@@ -121,7 +121,7 @@ public static class Program
 
 	static void Deliver(GameObject target, GameObject other, string message)
 	{
-		var collider = other.GetComponent<Collider>() ?? other.AddComponent<BoxCollider>();
+		var collider = other.GetComponent<Collider>() ?? other.AddComponent<Collider>();
 		object arg = message == "OnCollisionEnter"
 			? new Collision { collider = collider, contacts = new[] { new ContactPoint { point = other.transform.position } } }
 			: (object)collider;
@@ -160,7 +160,7 @@ public static class Program
 	static string Format(object value)
 	{
 		if (value is float x) return x.ToString("0.###", CultureInfo.InvariantCulture);
-		if (value is System.Collections.IEnumerable list && !(value is string))
+		if (value is System.Collections.IEnumerable list && !(value is string) && !(value is UnityEngine.Object))
 			return "[" + string.Join(", ", list.Cast<object>().Select(Format)) + "]";
 		return value == null ? "null" : value.ToString();
 	}
@@ -171,6 +171,7 @@ public static class Program
 		if (type == typeof(string)) return text;
 		if (type == typeof(bool)) return bool.Parse(text);
 		if (type == typeof(int)) return int.Parse(text, inv);
+		if (type == typeof(long)) return long.Parse(text, inv);
 		if (type == typeof(float)) return float.Parse(text, inv);
 		if (type == typeof(double)) return double.Parse(text, inv);
 		if (type == typeof(Vector3))
@@ -197,7 +198,7 @@ public static class Program
 			target.SetActive(bool.Parse(words[2]));
 			Engine.Frame();
 		}
-		else Console.WriteLine(words[1] + " active = " + target.activeSelf.ToString().ToLower() + (target.activeInHierarchy ? "" : " (hidden by a parent)"));
+		else Console.WriteLine(words[1] + " active = " + target.activeSelf.ToString().ToLower() + (target.activeSelf && !target.activeInHierarchy ? " (hidden by a parent)" : ""));
 	}
 
 	/// <summary>Every active label with text, in scene order.</summary>

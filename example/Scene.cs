@@ -36,6 +36,10 @@ public static class Scene
 		Cars(gm);
 		City(gm);
 		AiPedestrians();
+		AiCars();
+		Traffic();
+		Effects();
+		Services(gm);
 		GameData(gm);
 
 		Wire();
@@ -89,8 +93,8 @@ public static class Scene
 		for (int i = 0; i < 4; i++)
 		{
 			pooled[i] = Add("PooledLabel_" + (i + 1), ui, null, typeof(UILabel), typeof(PooledLabelScript));
+			// Active and empty at load: Start hides the icon once, then the label fades out and hides itself.
 			Add("DollarsIcon", pooled[i], null, typeof(UISprite));
-			pooled[i].SetActive(false);
 		}
 		gm.PooledLabelArray = pooled;
 		var effects = Add("ImpactEffects");
@@ -222,6 +226,9 @@ public static class Scene
 		Box(garage, new Vector3(0, 2, 0), new Vector3(8, 4, 8), true);
 		garage.GetComponent<BuildingScript>().BuildingID = 100;
 		garage.GetComponent<BuildingScript>().BuildingType = 2;
+		// A bought car waits on the street in front of the garage.
+		garage.GetComponent<BuildingScript>().BuildingCarSpawnPosition = Add("GarageCarSpawn", garage);
+		garage.GetComponent<BuildingScript>().BuildingCarSpawnPosition.transform.localPosition = new Vector3(0, 0, -8);
 
 		// The shootout interior, far from the streets: two enemy layouts and two ways in.
 		var area = Add("BuildingArea_1_1", null, null, typeof(BuildingAreaScript));
@@ -263,17 +270,146 @@ public static class Scene
 		Trigger("PhoneBooth", null, new Vector3(10, 0, -30)).AddComponent<PhoneBoothRingingTrigger>();
 	}
 
-	/// <summary>The walking AI pedestrians (tag AiPedestrian): the first stands in the street ahead of the player's start, facing it.</summary>
+	/// <summary>
+	/// The walking AI pedestrians (tag AiPedestrian): the first stands in the street ahead of the player's start, facing it,
+	/// the second walks across the road further on. The far LOD (LOD1, hidden) carries AiDetectLOD.
+	/// </summary>
 	static void AiPedestrians()
 	{
-		var ped = Add("AiPedestrian_1", null, "AiPedestrian", typeof(Rigidbody), typeof(LodObjectReplacement), typeof(AiManager));
-		ped.transform.position = new Vector3(0, 0, 8);
+		foreach (var (name, position, yaw) in new[] { ("AiPedestrian_1", new Vector3(0, 0, 8), 180f), ("AiPedestrian_2", new Vector3(12, 0, 30), 270f) })
+		{
+			var ped = Add(name, null, "AiPedestrian", typeof(Rigidbody), typeof(LodObjectReplacement), typeof(AiManager));
+			ped.transform.position = position;
+			ped.transform.eulerAngles = new Vector3(0, yaw, 0);
+			ped.GetComponent<Rigidbody>().useGravity = false;
+			ped.GetComponent<Rigidbody>().isKinematic = true;
+			ped.GetComponent<AiManager>().IsVehicle = false;
+			var far = Add("LOD1", ped);
+			far.SetActive(false);
+			far.AddComponent<AiDetectLOD>().AM = ped.GetComponent<AiManager>();
+			ped.GetComponent<LodObjectReplacement>().Lods = new[] { new LodObjectReplacement.LodInfo { Lod = Add("Pedestrian", ped, null, typeof(Animation)) },
+				new LodObjectReplacement.LodInfo { Lod = far } };
+			var colliders = Add("CollidersHolder", ped);
+			Box(colliders, new Vector3(0, 1.5f, 0), new Vector3(1.2f, 3, 1.2f));
+			ped.GetComponent<AiManager>().CollidersHolder = colliders;
+		}
+	}
+
+	/// <summary>AI vehicles parked by the road (tag AiCar) that the player can take: a sedan and a motorcycle with its rider.</summary>
+	static void AiCars()
+	{
+		int[] types = { 3, 16 };
+		for (int i = 0; i < types.Length; i++)
+		{
+			var car = Add(types[i] >= 16 ? "AiBike_Parked" : "AiCar_Parked", null, "AiCar", typeof(Rigidbody), typeof(LodObjectReplacement), typeof(AiManager));
+			car.transform.position = new Vector3(-12 - 6 * i, 0, 12);
+			var ai = car.GetComponent<AiManager>();
+			ai.CarType = types[i];
+			ai.ParkedOrIdle = true;
+			car.GetComponent<LodObjectReplacement>().Lods = new[] { new LodObjectReplacement.LodInfo { Lod = Add("LOD0", car) } };
+			ai.CollidersHolder = Add("Colliders", car);
+			Box(ai.CollidersHolder, new Vector3(0, 0.75f, 0), new Vector3(2, 1.5f, 4.5f));
+			if (types[i] >= 16) ai.BikeGuy = Add("BikeGuy", car, null, typeof(Animator));
+		}
+
+		// Driving traffic on the road left of the start: AiCar_2 drives 16 ahead of AiCar_1, AiCar_3 starts beyond 80 and
+		// pauses itself. The farthest LOD (LOD2, hidden) carries the script that pauses and resumes the AI.
+		foreach (var (name, position, type, detector) in new[] { ("AiCar_1", new Vector3(-8, 0, 20), 5, typeof(DetectLodDisabledCar)),
+			("AiCar_2", new Vector3(-8, 0, 36), 12, typeof(DetectLodDisabledCar1)), ("AiCar_3", new Vector3(-8, 0, 140), 7, typeof(DetectLodDisabledCar)) })
+		{
+			var car = Add(name, null, "AiCar", typeof(Rigidbody), typeof(LodObjectReplacement), typeof(AiManager));
+			car.transform.position = position;
+			car.GetComponent<Rigidbody>().isKinematic = true;
+			car.GetComponent<Rigidbody>().useGravity = false;
+			var ai = car.GetComponent<AiManager>();
+			ai.CarType = type;
+			ai.CollidersHolder = Add("Colliders", car);
+			Box(ai.CollidersHolder, new Vector3(0, 0.75f, 0), new Vector3(2, 1.5f, 4.5f));
+			ai.EngineSmokeParticles = Add("EngineSmokeParticles", car, null, typeof(ParticleSystem));
+			ai.EngineFireParticles = Add("EngineFireParticles", car, null, typeof(ParticleSystem));
+			var lods = new[] { Add("LOD0", car), Add("LOD1", car), Add("LOD2", car) };
+			lods[1].SetActive(false);
+			lods[2].SetActive(false);
+			car.GetComponent<LodObjectReplacement>().Lods = lods.Select(l => new LodObjectReplacement.LodInfo { Lod = l }).ToArray();
+			detector.GetField("AC").SetValue(lods[2].AddComponent(detector), ai);
+		}
+	}
+
+	/// <summary>
+	/// The road waypoints (tag AiWaypoints) that AiManager cars and pedestrians turn at: a loop of four corners left of the
+	/// start with a fork at AiWaypoint_4; and a pedestrian of the older script (AiPedestrianScript, untagged) whose far
+	/// LOD carries DetectLodDisabledPedestrian.
+	/// </summary>
+	static void Traffic()
+	{
+		var points = new[] { new Vector3(-8, 0, 60), new Vector3(-48, 0, 60), new Vector3(-48, 0, -20), new Vector3(-8, 0, -20), new Vector3(32, 0, -20) }
+			.Select((p, i) => Trigger("AiWaypoint_" + (i + 1), null, p)).ToArray();
+		foreach (var point in points)
+		{
+			point.tag = "AiWaypoints";
+			point.AddComponent<WaypointInfo>();
+		}
+		int[] next = { 1, 2, 3, 0, 0 };
+		for (int i = 0; i < points.Length; i++) points[i].GetComponent<WaypointInfo>().NextWaypoint1 = points[next[i]];
+		points[3].GetComponent<WaypointInfo>().NextWaypoint2 = points[4];
+
+		var ped = Add("Pedestrian_1", null, null, typeof(Rigidbody), typeof(LodObjectReplacement), typeof(AiPedestrianScript));
+		ped.transform.position = new Vector3(6, 0, -12);
 		ped.transform.eulerAngles = new Vector3(0, 180, 0);
-		ped.GetComponent<AiManager>().IsVehicle = false;
-		ped.GetComponent<LodObjectReplacement>().Lods = new[] { new LodObjectReplacement.LodInfo { Lod = Add("Pedestrian", ped, null, typeof(Animation)) } };
-		var colliders = Add("CollidersHolder", ped);
-		Box(colliders, new Vector3(0, 1.5f, 0), new Vector3(1.2f, 3, 1.2f));
-		ped.GetComponent<AiManager>().CollidersHolder = colliders;
+		ped.GetComponent<Rigidbody>().useGravity = false;
+		ped.GetComponent<Rigidbody>().isKinematic = true;
+		var aps = ped.GetComponent<AiPedestrianScript>();
+		aps.MaxSpeed = 2;
+		aps.ColliderHolder = Add("Colliders", ped);
+		Box(aps.ColliderHolder, new Vector3(0, 1, 0), new Vector3(0.8f, 2, 0.8f));
+		aps.PedestrianWithAnimations = Add("PedestrianWithAnimations", ped, null, typeof(Animation));
+		aps.PedestrianWithAnimationsLOD = Add("PedestrianWithAnimationsLOD", ped, null, typeof(Animation));
+		aps.PedestrianWithAnimationsLOD.SetActive(false);
+		aps.PedestrianWithAnimationsLOD.AddComponent<DetectLodDisabledPedestrian>().AP = aps;
+		ped.GetComponent<LodObjectReplacement>().Lods = new[] { new LodObjectReplacement.LodInfo { Lod = aps.PedestrianWithAnimations },
+			new LodObjectReplacement.LodInfo { Lod = aps.PedestrianWithAnimationsLOD } };
+	}
+
+	/// <summary>
+	/// The effect scripts: the delivery and package spots pulse (FinishSpotFader, alpha starting at 0.15), the suitcase and
+	/// the wind turbine's blades turn, street props get a random heading or show at random, the city ambience switches the
+	/// blades and its smoke off inside a building, an extra camera follows the player smoothly and the minimap camera
+	/// keeps 50 above it.
+	/// </summary>
+	static void Effects()
+	{
+		foreach (var spot in Engine.Objects.Where(g => g.name == "CarDeliverySpot" || g.name.StartsWith("PackageSpawnPoint_")).ToList())
+		{
+			spot.AddComponent<MeshRenderer>().material.color = new Color(1, 1, 1, 0.15f);
+			spot.AddComponent<FinishSpotFader>();
+		}
+		Find("Suitcase").AddComponent<RotationArroundY>();
+		var turbine = Add("WindTurbine");
+		turbine.transform.position = new Vector3(60, 0, -80);
+		var blades = Add("Blades", turbine, null, typeof(RotationArroundZ));
+		blades.transform.localPosition = new Vector3(0, 20, 0);
+		for (int i = 1; i <= 2; i++) Add("StreetProp_" + i, null, null, typeof(RandomStartYRotation)).transform.position = new Vector3(14, 0, 4 * i);
+		for (int i = 1; i <= 3; i++) Add("RandomProp_" + i, null, null, typeof(RandomActivate)).transform.position = new Vector3(-14, 0, -4 * i);
+		var ambience = Add("CityAmbience", null, null, typeof(DisableOnInside));
+		ambience.GetComponent<DisableOnInside>().Components = new MonoBehaviour[] { blades.GetComponent<RotationArroundZ>() };
+		ambience.GetComponent<DisableOnInside>().Particles = new[] { Add("Smoke", ambience, null, typeof(ParticleSystem)).GetComponent<ParticleSystem>() };
+
+		var player = Find("ThirdPersonController").transform;
+		var follow = Add("FollowCamera", null, null, typeof(SmoothFollowCS)).GetComponent<SmoothFollowCS>();
+		follow.target = player;
+		follow.targetToLookAt = player;
+		follow.Offset = new Vector3(0, 1, 0);
+		var mini = Add("MiniMapCamera", null, null, typeof(Follow)).GetComponent<Follow>();
+		mini.Target = player;
+		mini.Offset = new Vector3(0, 50, 0);
+	}
+
+	/// <summary>The store page of the game, the notification listener and the touch buttons' test car.</summary>
+	static void Services(GameManager gm)
+	{
+		gm.BundleIndentifier = "com.example.citygame";
+		Add("NativeNotificationListener", null, null, typeof(NativeNotificationListener));
+		Add("TestCar", null, null, typeof(TestCarScript));
 	}
 
 	static GameObject Trigger(string name, GameObject parent, Vector3 localPosition)
@@ -387,9 +523,9 @@ public static class Scene
 	static IEnumerable<FieldInfo> InspectorFields(MonoBehaviour owner)
 	{
 		if (owner.GetType().Assembly != typeof(GameManager).Assembly) return new FieldInfo[0];
-		// A car's BikeKenzo and an AI's BikeGuy stay empty: a set one marks a motorcycle (set in Car).
+		// A car's BikeKenzo and an AI's BikeGuy stay empty: a set one marks a motorcycle (set in Car); a waypoint's NextWaypoint2 marks a fork.
 		return owner.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f =>
-			f.GetCustomAttribute<HideInInspector>() == null && !(owner is PlayerCar && f.Name == "BikeKenzo") && !(owner is AiManager && f.Name == "BikeGuy") && (f.GetValue(owner) is not object v || v is UnityEngine.Object o && o == null)).ToList();
+			f.GetCustomAttribute<HideInInspector>() == null && !(owner is PlayerCar && f.Name == "BikeKenzo") && !(owner is AiManager && f.Name == "BikeGuy") && !(owner is WaypointInfo && f.Name == "NextWaypoint2") && (f.GetValue(owner) is not object v || v is UnityEngine.Object o && o == null)).ToList();
 	}
 
 	static List<Component> built;

@@ -83,6 +83,12 @@ public static class NativeNotificationAgent
 		instanceFound = true;
 	}
 
+	/// <summary>A new start of the game: the listeners of the last scene are gone.</summary>
+	internal static void Forget()
+	{
+		OnNotificationClicked = null;
+	}
+
 	/// <summary>The host: a notification is tapped.</summary>
 	public static void Click(Dictionary<string, string> notification)
 	{

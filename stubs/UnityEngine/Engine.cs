@@ -36,6 +36,7 @@ namespace UnityEngine
 			Resources.prefabs.Clear();
 			PlayerPrefs.Unload();
 			Input.keys.Clear();
+			NativeNotificationAgent.Forget();
 		}
 
 		/// <summary>The scene is built: Awake and OnEnable on every active object in creation order.</summary>
