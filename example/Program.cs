@@ -67,6 +67,10 @@ public static class Program
 		{
 			Engine.Report(e.InnerException);
 		}
+		catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
+		{
+			Console.WriteLine("Cannot read the command: " + line);
+		}
 		return !Application.isQuitting;
 	}
 

@@ -539,7 +539,7 @@ public static class Scene
 		var named = owner.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject).FirstOrDefault(g => g.name == name);
 		if (named == null)
 		{
-			var all = Engine.Objects.Where(g => g.name == name).ToList();
+			var all = built.OfType<Transform>().Select(t => t.gameObject).Where(g => g.name == name).ToList();
 			if (all.Count == 1) named = all[0];
 		}
 		if (named != null && (isGameObject || named.GetComponent(type) != null))
