@@ -4,17 +4,6 @@ using Xunit;
 
 public class CombatTests
 {
-	/// <summary>A second start (no tutorial), loaded, on foot with the pistol and 30 pistol bullets.</summary>
-	public static GameManager OnTheStreet(int seed = 1)
-	{
-		var gm = Game.New(seed);
-		gm.SAVE.SaveGame();
-		Game.Quit();
-		gm = Game.Restart(seed);
-		Game.Do("wait 1.2");
-		return gm;
-	}
-
 	static AudioClip LastShot() { return Program.Find("SoundManager").GetComponent<AudioSource>().lastOneShot; }
 
 	static bool Playing(string name) { return Game.Get<ParticleSystem>(name).isPlaying; }
@@ -22,7 +11,7 @@ public class CombatTests
 	[Fact]
 	public void CombatModeReloadsThePistolAndShotsHitAPedestrianAndTheCar()
 	{
-		var gm = OnTheStreet();
+		var gm = Game.SecondStart();
 		Game.Do("click GameManager EnterExitCombatMode", "wait 1.1");
 		Assert.True(Game.PM.CombatMode);
 		Assert.True(Program.Find("Pistol1").activeSelf);
@@ -58,7 +47,7 @@ public class CombatTests
 	[Fact]
 	public void AWeaponEquippedInTheShopIsSwitchedToWithItsOwnSoundAndCombatNeedsTheFeet()
 	{
-		var gm = OnTheStreet();
+		var gm = Game.SecondStart();
 		gm.Money = 200;
 		Game.Do("click GameManager EnterExitCombatMode", "wait 1.1", "click GameManager ShowWeaponMenu", "click WeaponsMenu SelectTab_2",
 			"click WeaponsMenu SelectWeapon_1", "click WeaponsMenu BuyEquipWeapon", "click GameManager ShowWeaponMenu");
@@ -78,7 +67,7 @@ public class CombatTests
 	[Fact]
 	public void TheReloadTakesWhatTheInventoryHasAndAnEmptyGunAsksToBuyAmmo()
 	{
-		var gm = OnTheStreet();
+		var gm = Game.SecondStart();
 		Game.Do("set ThirdPersonController PlayerManager.PistolAmmo 2", "click GameManager EnterExitCombatMode", "wait 1.1");
 		Assert.Equal(2, Game.PM.CurrentClipSize);
 		Assert.Equal(0, Game.PM.PistolAmmo);
@@ -95,7 +84,7 @@ public class CombatTests
 	[Fact]
 	public void AnOfficerShootsThePlayerIsKilledAndIsGoneBeyondEightyUnits()
 	{
-		var gm = OnTheStreet();
+		var gm = Game.SecondStart();
 		Game.Do("click GameManager EnterExitCombatMode", "wait 1.1", "click ThirdPersonController FireWeaponButton", "wait 0.5", "click ThirdPersonController FireWeaponButton");
 		var cop = Game.Get<AiEnemy>("Police_1(Clone)");
 		for (int i = 0; i < 600 && Game.PM.PlayerHealth == 100; i++) Game.Do("wait 0.02");
@@ -116,7 +105,7 @@ public class CombatTests
 	[Fact]
 	public void AtMostFiveOfficersComeAndThreeStarsShow()
 	{
-		var gm = OnTheStreet();
+		var gm = Game.SecondStart();
 		for (int i = 0; i < 6; i++) gm.SpawnShootingEnemy();
 		Game.Do("wait 0.1");
 		Assert.Equal(5, Engine.Objects.Count(g => g.name == "Police_1(Clone)"));
@@ -128,7 +117,7 @@ public class CombatTests
 	[Fact]
 	public void ArmorTakesTheHitsFirstAndBustedCostsFiftyDollarsButNotBelowZero()
 	{
-		var gm = OnTheStreet(3);
+		var gm = Game.SecondStart(3);
 		gm.Money = 20;
 		Game.PM.PlayerHealth = 1;
 		Game.PM.BodyArmor = 3;

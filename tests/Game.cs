@@ -28,6 +28,16 @@ static class Game
 		return GM;
 	}
 
+	/// <summary>A second start (no tutorial), the loading screen gone.</summary>
+	public static GameManager SecondStart(int seed = 1)
+	{
+		New(seed);
+		Quit();
+		var gm = Restart(seed);
+		Do("wait 1.2");
+		return gm;
+	}
+
 	public static GameManager GM { get { return Program.Find("GameManager").GetComponent<GameManager>(); } }
 	public static PlayerManager PM { get { return GM.PM; } }
 

@@ -3,16 +3,6 @@ using Xunit;
 
 public class MenuTests
 {
-	/// <summary>A second start (no tutorial), the loading screen gone.</summary>
-	static GameManager SecondStart()
-	{
-		Game.New(2);
-		Game.Quit();
-		var gm = Game.Restart(2);
-		Game.Do("wait 1.1");
-		return gm;
-	}
-
 	static bool Active(string name) { return Program.Find(name).activeSelf; }
 
 	/// <summary>Closes the mission's pop-up, picks up the package and brings it to the lit spot.</summary>
@@ -38,7 +28,7 @@ public class MenuTests
 	[Fact]
 	public void FinishingTheUnlockedSeriePaysItsRewardAndASkillPointAndUnlocksTheNext()
 	{
-		var gm = SecondStart();
+		var gm = Game.SecondStart(2);
 		Game.Do("click GameManager ShowMissionsMenu", "click GameManager ShowMissionSerie Mission_1");
 		Assert.Equal(UIButtonColor.State.Pressed, Game.Get<UIButton>("Mission_1").state);
 		Assert.Equal(UIButtonColor.State.Disabled, Game.Get<UIButton>("Mission_2").state);
@@ -69,7 +59,7 @@ public class MenuTests
 	[Fact]
 	public void OnlyTheUnlockedSerieUnlocksALockedOneDoesNotStartAndQuitEndsASerie()
 	{
-		var gm = SecondStart();
+		var gm = Game.SecondStart(2);
 		Game.Do("set GameManager GameManager.UnlockedSeries 2", "click GameManager ShowMissionsMenu", "click GameManager ShowMissionSerie Mission_3");
 		Assert.False(Active("PlaySeriesButton"));
 		Game.Do("click GameManager StartMissionSerie");
@@ -95,7 +85,7 @@ public class MenuTests
 	[Fact]
 	public void PauseMenuOffersTheMissionsOrDuringAMissionItsInfo()
 	{
-		var gm = SecondStart();
+		var gm = Game.SecondStart(2);
 		Game.Do("click GameManager PauseGame");
 		Assert.True(gm.Paused);
 		Assert.True(Active("PauseMenuButton_Missions"));
@@ -118,7 +108,7 @@ public class MenuTests
 	[Fact]
 	public void MenuHolderHintShowsThreeTimesAndMenusCloseTogetherOrByKeys()
 	{
-		var gm = SecondStart();
+		var gm = Game.SecondStart(2);
 		for (int i = 1; i <= 4; i++)
 		{
 			Game.Do("click GameManager ShowMenuHolder");
@@ -152,7 +142,7 @@ public class MenuTests
 	[Fact]
 	public void OffersAreAcceptedOrDeclinedInTheirLayouts()
 	{
-		var gm = SecondStart();
+		var gm = Game.SecondStart(2);
 		Game.Do("trigger ThirdPersonController StartMission_StealCar");
 		Assert.True(Active("Layout_1") && Active("Layout_1_AcceptButton") && Active("Layout_1_DeclineButton") && gm.Paused);
 		Assert.False(Active("Layout_1_ContinueButton"));
@@ -180,7 +170,7 @@ public class MenuTests
 	[Fact]
 	public void RatingAsksInLayoutThreeAndTheIdleReminderClosesItselfAfterFourSeconds()
 	{
-		var gm = SecondStart();
+		var gm = Game.SecondStart(2);
 		PlayerPrefs.SetInt("AskForRating", 7);
 		Game.Do("click GameManager AskForRating");
 		Assert.True(Active("Layout_3") && Active("Layout_3_AcceptButton"));

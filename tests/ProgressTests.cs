@@ -5,16 +5,6 @@ using Xunit;
 /// <summary>Skills and levels, and the real estate production (jobs 16, 17).</summary>
 public class ProgressTests
 {
-	/// <summary>A second start (no tutorial), the loading screen gone.</summary>
-	static GameManager SecondStart()
-	{
-		Game.New();
-		Game.Quit();
-		var gm = Game.Restart();
-		Game.Do("wait 1.1");
-		return gm;
-	}
-
 	/// <summary>A package mission from its street trigger to the delivery: +15 XP.</summary>
 	static void DeliverAPackage(GameManager gm)
 	{
@@ -26,7 +16,7 @@ public class ProgressTests
 	[Fact]
 	public void MoreThan25XpALevelGivesTwoSkillPointsThatTheSkillsMenuSpends()
 	{
-		var gm = SecondStart();
+		var gm = Game.SecondStart();
 		var pm = gm.PM;
 		Game.Do("click GameManager ShowSkillsMenu");
 		Assert.Equal(new[] { "1", "1", "1", "0", "1" }, new[] { gm.SkillMenuHealthLabel.text, gm.SkillMenuStaminaLabel.text,
@@ -56,7 +46,7 @@ public class ProgressTests
 	[Fact]
 	public void AnItemProducesInAFreeSlotAndPaysWhenDueWithTheDoneMenu()
 	{
-		var gm = SecondStart();
+		var gm = Game.SecondStart();
 		var rem = gm.REM;
 		gm.GoldBars = 5;
 		Game.Do("click GameManager ShowRealEstateMenu", "wait 0.1");
@@ -110,7 +100,7 @@ public class ProgressTests
 	[Fact]
 	public void WithoutEnoughGoldBarsItemsStayLockedSlotsAreNotAddedAndOneSlotHoldsOneItem()
 	{
-		var gm = SecondStart();
+		var gm = Game.SecondStart();
 		var rem = gm.REM;
 		gm.GoldBars = 1;
 		Game.Do("click GameManager ShowRealEstateMenu", "wait 0.1", "click RealEstateMenu Click_Item_2");

@@ -4,16 +4,6 @@ using Xunit;
 /// <summary>The car shop and garage, the weapon shop and the gold bar shop (jobs 11, 12, 15).</summary>
 public class ShopTests
 {
-	/// <summary>A second start (no tutorial), the loading screen gone.</summary>
-	static GameManager SecondStart()
-	{
-		Game.New();
-		Game.Quit();
-		var gm = Game.Restart();
-		Game.Do("wait 1.1");
-		return gm;
-	}
-
 	static string PopText(int layout) { return Game.Get<UILabel>("Layout_" + layout + "_txt").text; }
 
 	[Fact]
@@ -40,7 +30,7 @@ public class ShopTests
 	[Fact]
 	public void TheGarageSellsACarAtItsStandAndPutsItInFrontOfTheGarage()
 	{
-		var gm = SecondStart();
+		var gm = Game.SecondStart();
 		gm.Money = 1000;
 		Game.Do("trigger ThirdPersonController GarageEntrance");
 		Assert.StartsWith("Do you want to enter the garage?", PopText(2));

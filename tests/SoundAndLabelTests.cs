@@ -23,7 +23,7 @@ public class SoundAndLabelTests
 	[Fact]
 	public void AShootoutPlaysTheActionMusicUntilItIsWon()
 	{
-		var gm = CombatTests.OnTheStreet();
+		var gm = Game.SecondStart();
 		Game.Do("trigger ThirdPersonController StartMission_ShootoutBar", "click PopMenu Click_Accept");
 		Assert.Equal("ActionMusicSound", Source(2).clip.name);
 		for (int i = 0; i < 40 && gm.HasMission; i++) Game.Do("click ThirdPersonController FireWeaponButton", "wait 0.7");
@@ -48,7 +48,7 @@ public class SoundAndLabelTests
 	[Fact]
 	public void AFloatingLabelWithItsDollarIconFadesOutAndHides()
 	{
-		var gm = CombatTests.OnTheStreet();
+		var gm = Game.SecondStart();
 		var shown = Game.Do("trigger ThirdPersonController Suitcase", "wait 0.5", "show");
 		Assert.Contains("PooledLabel_1: $25", shown);
 		var label = Game.Get<UILabel>("PooledLabel_1");

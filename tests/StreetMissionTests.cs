@@ -5,7 +5,6 @@ using Xunit;
 /// <summary>Jobs 6 to 9: car robbery, package, shootout and building take-over, and their failure paths.</summary>
 public class StreetMissionTests
 {
-	static GameManager Street(int seed = 1) { return WalkAndVehicleTests.Street(seed); }
 
 	static string Popup(GameManager gm) { return gm.POPM.Txt.text; }
 
@@ -19,7 +18,7 @@ public class StreetMissionTests
 	[Fact]
 	public void TheWantedCarParkedInTheDeliverySpotPaysItsRewardWhenThePlayerGetsOut()
 	{
-		var gm = Street();
+		var gm = Game.SecondStart();
 		Game.Do("trigger ThirdPersonController StartMission_StealCar");
 		Assert.StartsWith("Steal this type of car", Popup(gm));
 		Game.Do("click PopMenu Click_Accept", "set GameManager GameManager.CarTypeToSteal 10");
@@ -53,7 +52,7 @@ public class StreetMissionTests
 	[Fact]
 	public void ThePackagePickedUpAndBroughtToTheLitSpotPays15()
 	{
-		var gm = Street();
+		var gm = Game.SecondStart();
 		Game.Do("trigger ThirdPersonController StartMission_Package", "click PopMenu Click_Accept");
 		var package = Engine.Objects.Single(g => g.name.StartsWith("Package_") && g.name.EndsWith("(Clone)"));
 		Assert.Equal(gm.PackageDeliverySpot.transform.position + Vector3.up, package.transform.position);
@@ -77,7 +76,7 @@ public class StreetMissionTests
 	[Fact]
 	public void QuittingACarRobberyOrAPackageMissionFailsItAndClearsItsMarks()
 	{
-		var gm = Street();
+		var gm = Game.SecondStart();
 		Game.Do("trigger ThirdPersonController StartMission_StealCar", "click PopMenu Click_Accept", "set GameManager GameManager.CarTypeToSteal 10",
 			"set ThirdPersonController Transform.position 2,0,0", "click GameManager EnterExitVehicle", "wait 5.5", "click PopMenu CloseMenu");
 		var spot = gm.CarDeliverySpot;
@@ -100,7 +99,7 @@ public class StreetMissionTests
 	[Fact]
 	public void AShootoutPutsThePlayerInTheAreaAndKillingAllGangstersPays10EachButTheLastThen30()
 	{
-		var gm = Street();
+		var gm = Game.SecondStart();
 		Game.Do("trigger ThirdPersonController StartMission_ShootoutBar");
 		Assert.Contains("gangster hideout", Popup(gm));
 		Game.Do("click PopMenu Click_Accept");
@@ -125,7 +124,7 @@ public class StreetMissionTests
 	[Fact]
 	public void GangstersShootThePlayerDownAndBothWaysOutOfMissionFailedEndTheShootout()
 	{
-		var gm = Street();
+		var gm = Game.SecondStart();
 		for (int run = 0; run < 2; run++)
 		{
 			Game.Do("wait 3.1", "trigger ThirdPersonController StartMission_ShootoutBar", "click PopMenu Click_Accept");
@@ -162,7 +161,7 @@ public class StreetMissionTests
 	[Fact]
 	public void ABuildingTakenOverBecomesThePlayersIsEnteredWithoutGangstersAndIsListedAfterARestart()
 	{
-		var gm = Street();
+		var gm = Game.SecondStart();
 		var building = Program.Find("Building_1");
 		Game.Do("trigger ThirdPersonController Building_1");
 		Assert.StartsWith("This building is guarded by an enemy family.", Popup(gm));

@@ -5,22 +5,12 @@ using Xunit;
 /// <summary>Jobs 4 and 5: walking and running on the joystick, and getting in and out of vehicles.</summary>
 public class WalkAndVehicleTests
 {
-	/// <summary>A second start (no tutorial) after the loading screen is gone.</summary>
-	internal static GameManager Street(int seed = 1)
-	{
-		Game.New(seed);
-		Game.Quit();
-		var gm = Game.Restart(seed);
-		Game.Do("wait 1.2");
-		return gm;
-	}
-
 	static Vector3 Position(string name) { return Program.Find(name).transform.position; }
 
 	[Fact]
 	public void RunningDrainsStaminaUntilTiredThenWalksAndRestRefills()
 	{
-		var gm = Street();
+		var gm = Game.SecondStart();
 		var animator = Game.Get<Animator>("ThirdPersonController");
 		Game.Do("set ThirdPersonController PlayerManager.Lv 1", "wait 1");
 		Assert.Equal(6, Position("ThirdPersonController").z, 1);
@@ -46,7 +36,7 @@ public class WalkAndVehicleTests
 	[Fact]
 	public void TheOwnedCarIsEnteredAtTheDoorOpensItShowsTheLogoAndIsLeftOnlyBelowSpeed02()
 	{
-		var gm = Street();
+		var gm = Game.SecondStart();
 		var car = gm.PlayerCar;
 		var door = car.GetComponent<PlayerCar>().CarDoor.transform;
 		Game.Do("set ThirdPersonController Transform.position 2,0,0", "click GameManager EnterExitVehicle");
@@ -80,7 +70,7 @@ public class WalkAndVehicleTests
 	[Fact]
 	public void FromTheFarSideThePlayerWalksTheWaypointsRoundTheCarAndExitCarNowPutsHimBeside()
 	{
-		var gm = Street();
+		var gm = Game.SecondStart();
 		Game.Do("set ThirdPersonController Transform.position 6,0,0", "click GameManager EnterExitVehicle");
 		Assert.Equal(new[] { "CWP_1", "CWP_2A", "CWP_3A", "CWP_4" }, gm.PM.TPU.PlayerWaypoints.Select(w => w.name));
 		Game.Do("wait 1");
@@ -100,7 +90,7 @@ public class WalkAndVehicleTests
 	[Fact]
 	public void AnAiCarWithin3IsReplacedByADrivableCopyThatCanBeTakenAgain()
 	{
-		var gm = Street();
+		var gm = Game.SecondStart();
 		Game.Do("set ThirdPersonController Transform.position -14.5,0,12", "click GameManager EnterExitVehicle");
 		var copy = Program.Find("Car_3(Clone)");
 		Assert.NotNull(copy);
@@ -121,7 +111,7 @@ public class WalkAndVehicleTests
 	[Fact]
 	public void AMotorcycleWithItsRiderIsTakenOverAndLaterMounted()
 	{
-		var gm = Street();
+		var gm = Game.SecondStart();
 		Game.Do("set ThirdPersonController Transform.position -20,0,12", "click GameManager EnterExitVehicle");
 		var bike = Program.Find("Car_16(Clone)").GetComponent<PlayerCar>();
 		var kenzo = bike.BikeKenzo.GetComponent<Animator>();
