@@ -118,6 +118,13 @@ public static class Program
 	{
 		var a = Need(words[1]);
 		var b = Need(words[2]);
+		// The engine sends nothing through colliders that are all switched off or on inactive objects.
+		foreach (var g in new[] { a, b })
+		{
+			var colliders = g.GetComponentsInChildren<Collider>(true);
+			if (colliders.Length > 0 && !colliders.Any(c => c.enabled && c.gameObject.activeInHierarchy))
+				throw new HostError(g.name + " has no collider in effect: nothing touches.");
+		}
 		Deliver(a, b, message);
 		Deliver(b, a, message);
 		Engine.Frame();

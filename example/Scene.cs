@@ -206,7 +206,13 @@ public static class Scene
 	static void City(GameManager gm)
 	{
 		for (int i = 1; i <= 3; i++) Add("PackageSpawnPoint_" + i, null, "PackageSpawnPoint").transform.position = new Vector3(40 * i, 0, -40);
-		for (int i = 1; i <= 2; i++) Add("CarDeliverySpot", null, "CarDeliverySpot").transform.position = new Vector3(-60 * i, 0, -60);
+		// The two delivery spots share their name, so each stands under a parent of its own: DeliverySpot_N/CarDeliverySpot.
+		for (int i = 1; i <= 2; i++)
+		{
+			var spot = Add("CarDeliverySpot", Add("DeliverySpot_" + i), "CarDeliverySpot");
+			spot.transform.position = new Vector3(-60 * i, 0, -60);
+			Box(spot, new Vector3(0, 1, 0), new Vector3(6, 2, 6), true);
+		}
 
 		// Buildings of types 1, 3 and 4 that can be taken over, and the garage's entrance.
 		var buildings = new List<GameObject>();

@@ -208,6 +208,7 @@ public class AiEnemy : MonoBehaviour
 						GM.WantedLevel_1.SetActive(false);
 						GM.WantedLevel_2.SetActive(false);
 						GM.WantedLevel_3.SetActive(false);
+						GM.CopsSpawned = 0;
 						GM.POPM.NewPopMenu(2, true, 0, "Busted!\nYou have been shot too many times.");
 					 }
 					 }

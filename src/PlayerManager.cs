@@ -517,7 +517,7 @@ public class PlayerManager : MonoBehaviour {
 				GM.SpawnPooledImpactEffect(Hit.point,point,4);
 				AiEnemy TempAE = Hit.transform.GetComponent<AiEnemy>();
 				TempAE.Damage(WeaponDamage);
-				GM.SpawnPooledTextLabel(GM.PlayerGameObject.transform.position,"$1",true, false);
+				GM.SpawnPooledTextLabel(GM.PlayerGameObject.transform.position,"$5",true, false);
 				GM.Money += 5;
 				GM.UpdateMoneyLabel();
 				GM.SAVE.SaveGame(false);

@@ -91,7 +91,8 @@ public class CombatTests
 		Assert.True(cop.CanSeePlayer);
 		Assert.True(Game.PM.PlayerHealth < 100);
 
-		Game.Do("set Police_1(Clone) Transform.position 0,0,4", "click ThirdPersonController FireWeaponButton", "wait 0.5");
+		var shown = Game.Do("set Police_1(Clone) Transform.position 0,0,4", "click ThirdPersonController FireWeaponButton", "show", "wait 0.5");
+		Assert.Matches(@"PooledLabel_\d+: \$5\n", shown);
 		Assert.True(cop.Dead);
 		Assert.Equal(2 + 5, gm.Money);
 
@@ -134,6 +135,13 @@ public class CombatTests
 		Assert.Equal(100, Game.PM.PlayerHealth);
 		Assert.Null(Program.Find("Police_1(Clone)"));
 		Assert.False(gm.WantedLevel_1.activeSelf);
+		Assert.Equal(0, gm.CopsSpawned);
+
+		// After the bust the police come again, one star for one officer.
+		Game.Do("click PopMenu CloseMenu", "click GameManager SpawnShootingEnemy");
+		Assert.NotNull(Program.Find("Police_1(Clone)"));
+		Assert.True(gm.WantedLevel_1.activeSelf);
+		Assert.False(gm.WantedLevel_2.activeSelf);
 		Assert.Empty(Engine.errors);
 	}
 }

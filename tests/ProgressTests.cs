@@ -49,7 +49,7 @@ public class ProgressTests
 		var gm = Game.SecondStart();
 		var rem = gm.REM;
 		gm.GoldBars = 5;
-		Game.Do("click GameManager ShowRealEstateMenu", "wait 0.1");
+		Game.Do("click GameManager ShowRealEstateMenu");
 		Assert.Equal("Beans", Program.Find("Item_1_NameLabel").GetComponent<UILabel>().text);
 		Game.Do("click RealEstateMenu Click_Item_1", "wait 1");
 		Assert.Same(rem.SuperMarket_Item_1, rem.Slot_1.mainTexture);
@@ -103,7 +103,7 @@ public class ProgressTests
 		var gm = Game.SecondStart();
 		var rem = gm.REM;
 		gm.GoldBars = 1;
-		Game.Do("click GameManager ShowRealEstateMenu", "wait 0.1", "click RealEstateMenu Click_Item_2");
+		Game.Do("click GameManager ShowRealEstateMenu", "click RealEstateMenu Click_Item_2");
 		Assert.False(rem.SuperMarket_Item_2_Unlocked);
 		Assert.Equal("You do not have enough gold bars.\nWould you like to go to the shop?", Game.Get<UILabel>("Layout_2_txt").text);
 		Game.Do("click PopMenu Click_Decline", "click RealEstateMenu BuySlot");

@@ -84,7 +84,11 @@ public class ShopTests
 		var shop = Game.Get<WeaponShop>("WeaponsMenu");
 		gm.Money = 100;
 		gm.GoldBars = 5;
-		Game.Do("click GameManager ShowWeaponMenu", "wait 0.1", "click WeaponsMenu SelectWeapon_3");
+		// A choice touched on the menu just opened by the key holds.
+		Game.Do("key X", "click WeaponsMenu SelectWeapon_2", "click WeaponsMenu BuyEquipWeapon");
+		Assert.Equal((70, 2), (gm.Money, shop.SelectedWeapon));
+		gm.Money = 100;
+		Game.Do("click WeaponsMenu SelectWeapon_3");
 		Assert.Equal(("4", "6", "3"), (shop.DamageLabel.text, shop.ClipSizeLabel.text, shop.AccuracyLabel.text));
 		Assert.Equal("Buy weapon", shop.BuyEquipLabel.text);
 		Assert.Equal("$60", shop.Weapon_3_Price.text);
@@ -129,7 +133,7 @@ public class ShopTests
 		var shop = Game.Get<WeaponShop>("WeaponsMenu");
 		gm.Money = 25;
 		gm.GoldBars = 11;
-		Game.Do("click GameManager ShowWeaponMenu", "wait 0.1", "click WeaponsMenu SelectTab_2", "click WeaponsMenu SelectWeapon_4",
+		Game.Do("click GameManager ShowWeaponMenu", "click WeaponsMenu SelectTab_2", "click WeaponsMenu SelectWeapon_4",
 			"click WeaponsMenu BuyEquipWeapon");
 		Assert.Equal("You do not have enough gold bars.\nWould you like to go to the shop?", PopText(2));
 		Assert.False(gm.Weapon_8_Unlocked);

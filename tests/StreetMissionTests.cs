@@ -30,12 +30,14 @@ public class StreetMissionTests
 		Assert.True(gm.CarDeliverySpot.activeSelf);
 		Assert.True(gm.IsDrivingMissionCar);
 
-		Game.Do("click PopMenu CloseMenu", "trigger PlayerCarGO_10 CarDeliverySpot", "wait 0.1");
+		// The second of the two spots is lit: it is named by its parent.
+		Assert.Same(Program.Find("DeliverySpot_2/CarDeliverySpot"), gm.CarDeliverySpot);
+		Game.Do("click PopMenu CloseMenu", "trigger PlayerCarGO_10 DeliverySpot_2/CarDeliverySpot", "wait 0.1");
 		Assert.True(gm.CarParkedInPlace);
 		Assert.StartsWith("You are at the dealer.", Popup(gm));
-		Game.Do("click PopMenu CloseMenu", "untrigger PlayerCarGO_10 CarDeliverySpot");
+		Game.Do("click PopMenu CloseMenu", "untrigger PlayerCarGO_10 DeliverySpot_2/CarDeliverySpot");
 		Assert.False(gm.CarParkedInPlace);
-		Game.Do("trigger PlayerCarGO_10 CarDeliverySpot", "wait 0.1", "click PopMenu CloseMenu");
+		Game.Do("trigger PlayerCarGO_10 DeliverySpot_2/CarDeliverySpot", "wait 0.1", "click PopMenu CloseMenu");
 		Assert.True(gm.CarParkedInPlace);
 
 		Game.Do("click GameManager EnterExitVehicle", "wait 5.5");
@@ -159,7 +161,7 @@ public class StreetMissionTests
 	}
 
 	[Fact]
-	public void ABuildingTakenOverBecomesThePlayersIsEnteredWithoutGangstersAndIsListedAfterARestart()
+	public void ABuildingTakenOverBecomesThePlayersCanNoLongerBeEnteredAndIsListedAfterARestart()
 	{
 		var gm = Game.SecondStart();
 		var building = Program.Find("Building_1");
@@ -180,15 +182,10 @@ public class StreetMissionTests
 		Assert.False(gm.IsInsideBuilding);
 		Assert.Equal(new Vector3(30, 0.11f, 60), Program.Find("ThirdPersonController").transform.position);
 
-		// Owned: entered at once, no gangsters; the way out opens 3 s after entering.
-		Game.Do("wait 3.1", "trigger ThirdPersonController Building_1");
-		Assert.True(gm.IsInsideBuilding);
-		Assert.False(gm.PM.CombatMode);
-		Assert.Empty(building.GetComponent<BuildingScript>().EnemyGangsters);
-		Game.Do("trigger ThirdPersonController BuildingArea_1_1/ExitBuildingArea");
-		Assert.True(gm.IsInsideBuilding);
-		Game.Do("wait 3.1", "trigger ThirdPersonController BuildingArea_1_1/ExitBuildingArea");
+		// Owned, its collider off: walking into it does nothing.
+		Assert.Equal("Building_1 has no collider in effect: nothing touches.\n", Game.Do("wait 3.1", "trigger ThirdPersonController Building_1"));
 		Assert.False(gm.IsInsideBuilding);
+		Assert.False(gm.POPM.PopOpen);
 		Assert.Empty(Engine.errors);
 
 		Game.Quit();

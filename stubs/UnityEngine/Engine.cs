@@ -72,6 +72,8 @@ namespace UnityEngine
 					if (co.done) m.coroutines.Remove(co);
 				}
 			foreach (var b in live) Run(b, "LateUpdate");
+			// What became active this frame has had its Start before the next touch can reach it.
+			foreach (var b in Behaviours().ToList()) Run(b, null);
 			foreach (var o in destroyQueue.ToList()) DestroyNow(o);
 			destroyQueue.Clear();
 			Input.keys.Clear();
