@@ -275,7 +275,7 @@ public class AiCarScript : MonoBehaviour
 							{		
 								if(FrameSkipping > 0)
 								{
-								TakeWPTimer += Time.deltaTime/FrameSkipping;
+								TakeWPTimer += Time.deltaTime*(FrameSkipping+1);
 								}
 								else
 								{
@@ -292,8 +292,8 @@ public class AiCarScript : MonoBehaviour
 							tmp = transform.TransformDirection (Vector3.forward)*10f;
 		
 		
-							float Movement = 1f * Speed * Time.deltaTime;
-							float Rotation = dirNum * TurnSpeed * Time.deltaTime*1;
+							float Movement = 1f * Speed * Time.deltaTime*(FrameSkipping+1);
+							float Rotation = dirNum * TurnSpeed * Time.deltaTime*(FrameSkipping+1);
 		
 							//make the car turn slower if the turn ammount is large 
 							if(TurnedAmmount > 86f || TurnedAmmount < -86f)

@@ -375,7 +375,7 @@ public class AiManager : MonoBehaviour
 		if(IsVehicle == false)
 		{
 			GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationX;
-			GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationZ;
+			GetComponent<Rigidbody>().constraints |= RigidbodyConstraints.FreezeRotationZ;
 		}
 	}
 

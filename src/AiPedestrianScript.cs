@@ -238,7 +238,7 @@ public class AiPedestrianScript : MonoBehaviour
 							{
 								if(FrameSkipping > 0)
 								{
-									TakeWPTimer += Time.deltaTime/FrameSkipping;
+									TakeWPTimer += Time.deltaTime*(FrameSkipping+1);
 								}
 								else
 								{
@@ -374,6 +374,10 @@ public class AiPedestrianScript : MonoBehaviour
 		ColliderHolder.SetActive(true);
 		RB.useGravity = false;
 		RB.isKinematic = true;
+		PedestrianWithAnimations.GetComponent<Animation>().wrapMode = WrapMode.Loop;
+		PedestrianWithAnimationsLOD.GetComponent<Animation>().wrapMode = WrapMode.Loop;
+		PedestrianWithAnimations.GetComponent<Animation>().Play("walk");
+		PedestrianWithAnimationsLOD.GetComponent<Animation>().Play("walk");
 	}
 	
 	public void ResetPosition()

@@ -100,20 +100,20 @@ public class ArrowIndicator : MonoBehaviour
 
 			if(TCT.localPosition.x > (Screen.width/2)-50)
 			{
-				TCT.localPosition = new Vector3((Screen.width/2)-50, TCT.position.y, TCT.position.z);
+				TCT.localPosition = new Vector3((Screen.width/2)-50, TCT.localPosition.y, TCT.localPosition.z);
 			}
 			if(TCT.localPosition.x < -((Screen.width/2)-50))
 			{
-				TCT.localPosition = new Vector3(-((Screen.width/2)-50), TCT.position.y, TCT.position.z);
+				TCT.localPosition = new Vector3(-((Screen.width/2)-50), TCT.localPosition.y, TCT.localPosition.z);
 			}
 
 			if(TCT.localPosition.y > (Screen.height/2)-50)
 			{
-				TCT.localPosition = new Vector3(TCT.position.x, (Screen.height/2)-50, TCT.position.z);
+				TCT.localPosition = new Vector3(TCT.localPosition.x, (Screen.height/2)-50, TCT.localPosition.z);
 			}
 			if(TCT.localPosition.y < -((Screen.height/2)+-50))
 			{
-				TCT.localPosition = new Vector3(TCT.position.x, -((Screen.height/2)-50), TCT.position.z);
+				TCT.localPosition = new Vector3(TCT.localPosition.x, -((Screen.height/2)-50), TCT.localPosition.z);
 			}
 		}
 	}

@@ -204,7 +204,7 @@ public class BuildingScript : MonoBehaviour
 			BAS.Setups[i].SetActive(false);
 		}
 		
-		int Rand = Random.Range(1,BAS.Setups.Length);
+		int Rand = Random.Range(0,BAS.Setups.Length);
 		BAS.Setups[Rand].SetActive(true);
 		
 		// One gangster per spawn point. The point's index becomes its GangsterIndex.

@@ -1314,7 +1314,7 @@ public class GameManager : MonoBehaviour {
                 Money += 30;
             }
 
-            PlayerPrefs.SetInt("DoubleReward", 30);
+            PlayerPrefs.SetInt("DoubleReward", BuildingTakeOver ? 15 : 30);
 
             PM.Player_Experience += 30;
             SAVE.SaveGame(false);

@@ -66,6 +66,8 @@ public class PlayerManager : MonoBehaviour {
 	public int WeaponPrice;
 	
 	public int CurrentClipSize;
+	// The weapon whose reload filled the clip: its rounds go back to that weapon's ammo.
+	int ClipWeapon;
 	
 	[HideInInspector]
 	public float JoystickSpeed;
@@ -106,6 +108,8 @@ public class PlayerManager : MonoBehaviour {
 	bool FireWhenReady;
 	
 	float WeaponDelayTimer;
+	// The reload counts on its own, so the delay between shots cannot cut it short.
+	float ReloadTimer;
 	
 	int TimesFiredInSalvo;
 	
@@ -175,8 +179,8 @@ public class PlayerManager : MonoBehaviour {
 		if(FadeInStaminaBar){
 			TempC = SliderFG.color;
 			TempC.a += 0.05f;
-			if(TempC.a > 255){
-				TempC.a = 255;
+			if(TempC.a > 1){
+				TempC.a = 1;
 			}
 			SliderFG.color = TempC;
 			SliderBG.color = TempC;
@@ -324,14 +328,15 @@ public class PlayerManager : MonoBehaviour {
 			if(Reloading){
 				int CurrentWeapon = EquippedWeapon;
 				AmmoInClipLabel.text = "-";
-				if(WeaponDelayTimer == 0){
+				if(ReloadTimer == 0){
 					GM.SM.PlayReloading();
 				}
 				
-				WeaponDelayTimer += Time.deltaTime;
-				if(WeaponDelayTimer > 1f){
-					WeaponDelayTimer = 0f;
+				ReloadTimer += Time.deltaTime;
+				if(ReloadTimer > 1f){
+					ReloadTimer = 0f;
 					Reloading = false;
+					ClipWeapon = CurrentWeapon;
 					
 					if(CurrentWeapon == 1 || CurrentWeapon == 2 || CurrentWeapon == 3 || CurrentWeapon == 4){
 						if(PistolAmmo >= WeaponClipSize){
@@ -376,7 +381,7 @@ public class PlayerManager : MonoBehaviour {
 				if(CurrentWeapon == 1 || CurrentWeapon == 2 || CurrentWeapon == 3 || CurrentWeapon == 4){
 					if(PistolAmmo <= 0 && CurrentClipSize <= 0){
 						Reloading = false;
-						WeaponDelayTimer = 0f;
+						ReloadTimer = 0f;
 						GM.POPM.NewPopMenu(2,false,4,"You ran out of ammo!\nWould you like to switch weapons or buy ammo?",null,false,"No","yes");
 					}
 				}
@@ -384,7 +389,7 @@ public class PlayerManager : MonoBehaviour {
 				if(CurrentWeapon == 5 || CurrentWeapon == 6 || CurrentWeapon == 7 || CurrentWeapon == 8){
 					if(RifleAmmo <= 0 && CurrentClipSize <= 0){
 						Reloading = false;
-						WeaponDelayTimer = 0f;
+						ReloadTimer = 0f;
 						GM.POPM.NewPopMenu(2,false,4,"You ran out of ammo!\nWould you like to switch weapons or buy ammo?",null,false,"No","yes");
 					}
 				}
@@ -392,7 +397,7 @@ public class PlayerManager : MonoBehaviour {
 				if(CurrentWeapon == 9 || CurrentWeapon == 10 || CurrentWeapon == 11 || CurrentWeapon == 12){
 					if(ShotgunAmmo <= 0 && CurrentClipSize <= 0){
 						Reloading = false;
-						WeaponDelayTimer = 0f;
+						ReloadTimer = 0f;
 						GM.POPM.NewPopMenu(2,false,4,"You ran out of ammo!\nWould you like to switch weapons or buy ammo?",null,false,"No","yes");
 					}
 				}
@@ -1154,21 +1159,31 @@ public class PlayerManager : MonoBehaviour {
 
 		if(Weapon == 1 || Weapon == 2 || Weapon == 3 || Weapon == 4){
 			GM.WI.SetWeaponInformation(Weapon, true);
-			PistolAmmo += CurrentClipSize;
+			ReturnClipRounds();
 			CurrentClipSize = 0;
 			Reloading = true;
 		}
 		if(Weapon == 5 || Weapon == 6 || Weapon == 7 || Weapon == 8){
 			GM.WI.SetWeaponInformation(Weapon, true);
-			RifleAmmo += CurrentClipSize;
+			ReturnClipRounds();
 			CurrentClipSize = 0;
 			Reloading = true;
 		}
 		if(Weapon == 9 || Weapon == 10 || Weapon == 11 || Weapon == 12){
 			GM.WI.SetWeaponInformation(Weapon, true);
-			ShotgunAmmo += CurrentClipSize;
+			ReturnClipRounds();
 			CurrentClipSize = 0;
 			Reloading = true;
+		}
+	}
+	
+	void ReturnClipRounds(){
+		if(ClipWeapon <= 4){
+			PistolAmmo += CurrentClipSize;
+		}else if(ClipWeapon <= 8){
+			RifleAmmo += CurrentClipSize;
+		}else{
+			ShotgunAmmo += CurrentClipSize;
 		}
 	}
 	

@@ -259,7 +259,11 @@ public class PopMenu : MonoBehaviour {
             GM.BuyCar(15, false);
         }
 
-        CloseMenuChecksALL();
+        // A branch that opened a new pop-up leaves the game paused behind it; the reward pop-up (22)
+        // stays open by itself.
+        if (!PopOpen || AcceptCase == 22) {
+            CloseMenuChecksALL();
+        }
 	}
 	
 	public void Click_Decline() {

@@ -775,7 +775,7 @@ public class RealEstateMenu : MonoBehaviour
 	{
 		if(SelectedTab == 1 && SuperMarketSlotAmmount < 6)
 		{
-			if(GM.GoldBars > (int)GetType().GetField("SuperMarket_Slot_"+ (SuperMarketSlotAmmount + 1) +"_Price").GetValue(this))
+			if(GM.GoldBars >= (int)GetType().GetField("SuperMarket_Slot_"+ (SuperMarketSlotAmmount + 1) +"_Price").GetValue(this))
 			{
 				Analytics.gua.sendEventHit("Real Estate", "Buy Slot", "Supermarket", 0);
 				GM.SM.PlayBuyItem();
@@ -793,7 +793,7 @@ public class RealEstateMenu : MonoBehaviour
 		}
 		if(SelectedTab == 2 && RestaurantSlotAmmount < 6)
 		{
-			if(GM.GoldBars > (int)GetType().GetField("Restaurant_Slot_"+ (RestaurantSlotAmmount + 1) +"_Price").GetValue(this))
+			if(GM.GoldBars >= (int)GetType().GetField("Restaurant_Slot_"+ (RestaurantSlotAmmount + 1) +"_Price").GetValue(this))
 			{
 				Analytics.gua.sendEventHit("Real Estate", "Buy Slot", "Restaurant", 0);
 				GM.SM.PlayBuyItem();
@@ -811,7 +811,7 @@ public class RealEstateMenu : MonoBehaviour
 		}
 		if(SelectedTab == 3 && BarSlotAmmount < 6)
 		{
-			if(GM.GoldBars > (int)GetType().GetField("Bar_Slot_"+ (BarSlotAmmount + 1) +"_Price").GetValue(this))
+			if(GM.GoldBars >= (int)GetType().GetField("Bar_Slot_"+ (BarSlotAmmount + 1) +"_Price").GetValue(this))
 			{
 				Analytics.gua.sendEventHit("Real Estate", "Buy Slot", "Bar", 0);
 				GM.SM.PlayBuyItem();
@@ -880,7 +880,7 @@ public class RealEstateMenu : MonoBehaviour
 			}
 			else
 			{
-				if(GM.GoldBars > (int)GetType().GetField("SuperMarket_Item_"+ ItemID +"_Price").GetValue(this))
+				if(GM.GoldBars >= (int)GetType().GetField("SuperMarket_Item_"+ ItemID +"_Price").GetValue(this))
 				{
 					GM.GoldBars -= (int)GetType().GetField("SuperMarket_Item_"+ ItemID +"_Price").GetValue(this);
 					
@@ -967,7 +967,7 @@ public class RealEstateMenu : MonoBehaviour
 			}
 			else
 			{
-				if(GM.GoldBars > (int)GetType().GetField("Restaurant_Item_"+ ItemID +"_Price").GetValue(this))
+				if(GM.GoldBars >= (int)GetType().GetField("Restaurant_Item_"+ ItemID +"_Price").GetValue(this))
 				{
 					GM.GoldBars -= (int)GetType().GetField("Restaurant_Item_"+ ItemID +"_Price").GetValue(this);
 					
@@ -1054,7 +1054,7 @@ public class RealEstateMenu : MonoBehaviour
 			}
 			else
 			{
-				if(GM.GoldBars > (int)GetType().GetField("Bar_Item_"+ ItemID +"_Price").GetValue(this))
+				if(GM.GoldBars >= (int)GetType().GetField("Bar_Item_"+ ItemID +"_Price").GetValue(this))
 				{
 					GM.GoldBars -= (int)GetType().GetField("Bar_Item_"+ ItemID +"_Price").GetValue(this);
 					
@@ -1625,7 +1625,7 @@ public class RealEstateMenu : MonoBehaviour
 		{
 			Item_4_Lock.SetActive(true);
 			Item_4_GoldBar.SetActive(true);
-			Item_4_Price.text = "18";
+			Item_4_Price.text = "16";
 		}
 		if(Bar_Item_5_Unlocked)
 		{
@@ -1806,7 +1806,7 @@ public class RealEstateMenu : MonoBehaviour
 		{
 			GO_Slot_1.transform.localPosition = new Vector3(-63, GO_Slot_1.transform.localPosition.y, GO_Slot_1.transform.localPosition.z);
 			GO_Slot_2.transform.localPosition = new Vector3(63, GO_Slot_1.transform.localPosition.y, GO_Slot_1.transform.localPosition.z);
-			AddSlot.transform.localPosition = new Vector3(250, AddSlot.transform.localPosition.y, AddSlot.transform.localPosition.z);
+			AddSlot.transform.localPosition = new Vector3(188, AddSlot.transform.localPosition.y, AddSlot.transform.localPosition.z);
 			GO_Slot_3.gameObject.SetActive(false);
 			GO_Slot_4.gameObject.SetActive(false);
 			GO_Slot_5.gameObject.SetActive(false);

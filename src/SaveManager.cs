@@ -26,8 +26,8 @@ private GameManager GM;
 
 	/// <summary>
 	/// Current values are written only when GM is found, a save exists, and FirstSaveOveride is
-	/// false. Otherwise the default starting values below are written, even over an existing save,
-	/// and then loaded back.
+	/// false. With no save yet, or with FirstSaveOveride, the default starting values below are
+	/// written and then loaded back; an existing save with no GM found is left as it is.
 	/// </summary>
 	public void SaveGame(bool FirstSaveOveride = false)
 	{
@@ -67,7 +67,7 @@ private GameManager GM;
 		 PlayerPrefs.SetInt("RifleAmmo",GM.PM.RifleAmmo);
 		 PlayerPrefs.SetInt("ShotgunAmmo",GM.PM.ShotgunAmmo);
 		 PlayerPrefs.SetInt("BodyArmor",GM.PM.BodyArmor);
-	    }else{
+	    }else if(!PlayerPrefs.HasKey("Money") || FirstSaveOveride){
 		// Default starting state. Every key is written here so that later loads find them all.
 		PlayerPrefs.SetInt("Money",0);
 		PlayerPrefs.SetInt("GoldBars",0);

@@ -401,6 +401,10 @@ public class WeaponShop : MonoBehaviour
 		this.Button_3.gameObject.SetActive(false);
 		this.Button_4.gameObject.SetActive(false);
 		this.BuyEquipLabel.transform.parent.gameObject.SetActive(false);
+		this.TextDamageLabel.SetActive(false);
+		this.TextClipSizeLabel.SetActive(false);
+		this.TextAccuracyLabel.SetActive(false);
+		this.TextBlackAlpha.SetActive(false);
 		this.Weapon_1_Price.text = string.Empty;
 		this.Weapon_2_Price.text = string.Empty;
 		this.Weapon_3_Price.text = string.Empty;

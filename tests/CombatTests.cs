@@ -57,6 +57,10 @@ public class CombatTests
 		Game.Do("wait 1.1", "click ThirdPersonController FireWeaponButton", "wait 0.1");
 		Assert.Equal("M1CarbineSound", LastShot().name);
 		Assert.Equal(14, Game.PM.CurrentClipSize);
+		// Back to the pistol: each clip's rounds went back to their own ammo (pistol 24 + 6, rifle 20 - 15 + 14).
+		Game.Do("click GameManager ShowWeaponMenu", "click WeaponsMenu SelectTab_1", "click WeaponsMenu SelectWeapon_1",
+			"click WeaponsMenu BuyEquipWeapon", "click GameManager ShowWeaponMenu");
+		Assert.Equal((30, 19), (Game.PM.PistolAmmo, Game.PM.RifleAmmo));
 
 		// Out of combat and driving (movement mode 2), combat mode cannot be entered.
 		Game.Do("click GameManager EnterExitCombatMode", "set ThirdPersonController PlayerManager.PlayerMovementMode 2", "click GameManager EnterExitCombatMode");

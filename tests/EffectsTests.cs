@@ -86,6 +86,12 @@ public class EffectsTests
 		// Seen from behind the player looking north, the arrow moves to the package's side of the screen.
 		Game.Do("set ThirdPersonController Transform.position 60,0,-70", "set GameCamera Transform.position 60,1,-75", "wait 0.1");
 		Assert.Equal(Math.Sign(package.transform.position.x - 60), Math.Sign(arrow.transform.localPosition.x));
+		// Far to the right it stops 50 inside the screen's edge and keeps its height on the screen.
+		Game.Do("set ThirdPersonController Transform.position " + (package.transform.position.x - 30) + ",0,-44", "wait 2");
+		var onScreen = Program.Find("GameCamera").GetComponent<Camera>().WorldToScreenPoint(package.transform.position + Vector3.up * 1.5f);
+		Assert.Equal(Screen.width / 2 - 50, arrow.transform.localPosition.x);
+		Assert.Equal(onScreen.y - Screen.height / 2, arrow.transform.localPosition.y, 1);
+		Assert.Equal(0, arrow.transform.localPosition.z);
 
 		Game.Do("trigger ThirdPersonController " + package.name, "click PopMenu CloseMenu");
 		Assert.Equal("DollarIcon", sprite.spriteName);

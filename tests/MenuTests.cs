@@ -18,6 +18,8 @@ public class MenuTests
 		Game.Do("click GameManager ShowMissionsMenu", "click GameManager ShowMissionSerie Mission_1", "click GameManager StartMissionSerie",
 			"click PopMenu Click_Accept");
 		Assert.Equal(2, gm.CurrentMissionType);
+		// The first mission's pop-up keeps the game paused until it is closed.
+		Assert.True(gm.POPM.PopOpen && gm.Paused);
 		Deliver(gm);
 		Game.Do("click PopMenu CloseMenu");
 		Assert.Equal(1, gm.CurrentSerieLevel);

@@ -48,7 +48,7 @@ public class ProgressTests
 	{
 		var gm = Game.SecondStart();
 		var rem = gm.REM;
-		gm.GoldBars = 5;
+		gm.GoldBars = 4;
 		Game.Do("click GameManager ShowRealEstateMenu");
 		Assert.Equal("Beans", Program.Find("Item_1_NameLabel").GetComponent<UILabel>().text);
 		Game.Do("click RealEstateMenu Click_Item_1", "wait 1");
@@ -60,8 +60,9 @@ public class ProgressTests
 		Game.Do("click RealEstateMenu Click_Item_2");
 		Assert.True(rem.SuperMarket_Item_2_Unlocked);
 		Assert.Equal(0, rem.SuperMarket_Slot_2_Item);
+		// The slot costs exactly the 2 gold bars left.
 		Game.Do("click RealEstateMenu BuySlot", "click RealEstateMenu Click_Item_2", "wait 0.5");
-		Assert.Equal((1, 2), (gm.GoldBars, rem.SuperMarketSlotAmmount));
+		Assert.Equal((0, 2), (gm.GoldBars, rem.SuperMarketSlotAmmount));
 		Assert.Equal(2, rem.SuperMarket_Slot_2_Item);
 		Assert.Equal("00:02:59", rem.Slot_2_Timer.text);
 		Game.Do("click RealEstateMenu Click_Slot_2");
@@ -113,5 +114,11 @@ public class ProgressTests
 
 		Game.Do("click PopMenu Click_Decline", "click RealEstateMenu Click_Item_1", "click RealEstateMenu Click_Item_1");
 		Assert.Equal((1, 0), (rem.SuperMarket_Slot_1_Item, rem.SuperMarket_Slot_2_Item));
+
+		// Exactly the price is enough.
+		gm.GoldBars = 2;
+		Game.Do("click RealEstateMenu Click_Item_2");
+		Assert.True(rem.SuperMarket_Item_2_Unlocked);
+		Assert.Equal(0, gm.GoldBars);
 	}
 }

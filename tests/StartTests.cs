@@ -38,5 +38,13 @@ public class StartTests
 		Assert.False(gm.Tutorial);
 		Game.Do("wait 1.1");
 		Assert.Equal("1.234", gm.MoneyLabel.text);
+
+		// A save with no GameManager to be found (as after a scene change) is kept as it was.
+		var save = gm.SAVE;
+		Object.Destroy(gm.gameObject);
+		Engine.Frame();
+		save.SaveGame(false);
+		Assert.Equal(1234, PlayerPrefs.GetInt("Money"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Weapon_3_Unlocked"));
 	}
 }

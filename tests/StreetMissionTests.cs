@@ -102,9 +102,12 @@ public class StreetMissionTests
 	public void AShootoutPutsThePlayerInTheAreaAndKillingAllGangstersPays10EachButTheLastThen30()
 	{
 		var gm = Game.SecondStart();
+		// An area with a single enemy layout uses that one.
+		Game.Get<BuildingAreaScript>("BuildingArea_1_1").Setups = new[] { Program.Find("BuildingArea_1_1/Setup_1") };
 		Game.Do("trigger ThirdPersonController StartMission_ShootoutBar");
 		Assert.Contains("gangster hideout", Popup(gm));
 		Game.Do("click PopMenu Click_Accept");
+		Assert.True(Program.Find("BuildingArea_1_1/Setup_1").activeSelf);
 		Assert.True(gm.IsInsideBuilding);
 		Assert.True(gm.PM.CombatMode);
 		Assert.Equal(500, Program.Find("ThirdPersonController").transform.position.z, 0);

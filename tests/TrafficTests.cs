@@ -130,16 +130,29 @@ public class TrafficTests
 	}
 
 	[Fact]
-	public void ACarHiddenFarFromThePlayerGoesBackToItsStartRoad()
+	public void ACarHiddenFarFromThePlayerGoesBackToItsStartRoadAndADeadPedestrianStandsAndWalksAgain()
 	{
 		Game.New();
-		Game.Do("wait 3", "set ThirdPersonController Transform.position 0,0,-100", "set AiCar_1 Transform.eulerAngles 0,90,0",
+		Game.Do("wait 1.2", "collide AiCar_2 AiPedestrian_1");
+		Game.Do("wait 2", "set ThirdPersonController Transform.position 0,0,-100", "set AiCar_1 Transform.eulerAngles 0,90,0",
 			"set AiCar_1 LodObjectReplacement.CurrentLodLevel 2", "active AiCar_1/LOD2 true",
 			"set AiCar_1 LodObjectReplacement.CurrentLodLevel -1", "active AiCar_1/LOD2 false");
 		var car = At("AiCar_1");
 		Assert.Equal(0, car.eulerAngles.y, 1);
 		Assert.Equal(-8, car.position.x, 2);
 		Assert.InRange(car.position.z, 20, 70);
+
+		// The knocked-down pedestrian, hidden, is reset with both tipping rotations frozen.
+		Game.Do("set AiPedestrian_1 LodObjectReplacement.CurrentLodLevel 1", "active AiPedestrian_1/LOD1 true",
+			"set AiPedestrian_1 LodObjectReplacement.CurrentLodLevel -1", "active AiPedestrian_1/LOD1 false");
+		Assert.Equal(RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ, Ai("AiPedestrian_1").RB.constraints);
+
+		// One of the older script falls, and 3 s later it is reset walking in a looping clip.
+		Game.Do("click Pedestrian_1 DeathFunction", "wait 3.2");
+		var walker = Program.Find("Pedestrian_1/PedestrianWithAnimations").GetComponent<Animation>();
+		Assert.False(Game.Get<AiPedestrianScript>("Pedestrian_1").Dead);
+		Assert.True(walker.IsPlaying("walk"));
+		Assert.Equal(WrapMode.Loop, walker.wrapMode);
 		Assert.Empty(Engine.errors);
 	}
 }
