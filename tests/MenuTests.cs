@@ -191,6 +191,9 @@ public class MenuTests
 		Assert.True(gm.POPM.PopOpen);
 		Game.Do("wait 1");
 		Assert.False(gm.POPM.PopOpen || Active("PopMenu"));
+		// The next pop-up, in another layout, hides the reminder's.
+		Game.Do("trigger ThirdPersonController StartMission_Package");
+		Assert.True(Active("Layout_2") && !Active("Layout_4"));
 		Assert.Empty(Engine.errors);
 	}
 }
