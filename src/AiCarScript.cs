@@ -103,7 +103,7 @@ public class AiCarScript : MonoBehaviour
 	/// <summary>
 	/// related to AddRandomnessToTimer
 	/// </summary>
-			private float distim;
+			private float CheckCollisionTimer;
 	
 	
 	
@@ -130,13 +130,13 @@ public class AiCarScript : MonoBehaviour
 		/// <summary>
         /// Used by star switch to disable car AI
         /// </summary>
-		/// <param name="BOOL">If set to <c>true</c> enable AI or disable. Disabling resets the cars position, rotation and states</param>
-		public void DisableCarSwitch(bool BOOL)
+		/// <param name="Enable">If set to <c>true</c> enable AI or disable. Disabling resets the cars position, rotation and states</param>
+		public void DisableCarSwitch(bool Enable)
 	{
-		this.enabled = BOOL;
+		this.enabled = Enable;
 		//Colliders were disabled, so they won't stop push the car or detect collisions		
-		ColliderHolder.SetActive(BOOL);
-		if(!BOOL)
+		ColliderHolder.SetActive(Enable);
+		if(!Enable)
 		{
 			TimesSwitched += 1;
 			if(Vector3.Distance(GM.PlayerGameObject.transform.position, OriginalStartPosition) > 30f) 
@@ -153,30 +153,30 @@ public class AiCarScript : MonoBehaviour
 	public void ReplaceWithDrivableCar()
 	 {
 	
-	 GameObject BULLETDAMAGE = (GameObject)Instantiate(Resources.Load("Cars/Car_" + CarType, typeof(GameObject)));
-	 BULLETDAMAGE.transform.position = this.GetComponent<Transform>().position;		
-	 BULLETDAMAGE.transform.eulerAngles = this.GetComponent<Transform>().eulerAngles;	
-	 BULLETDAMAGE.transform.position = new Vector3(BULLETDAMAGE.transform.position.x,1f, BULLETDAMAGE.transform.position.z);
+	 GameObject DrivableCar = (GameObject)Instantiate(Resources.Load("Cars/Car_" + CarType, typeof(GameObject)));
+	 DrivableCar.transform.position = this.GetComponent<Transform>().position;		
+	 DrivableCar.transform.eulerAngles = this.GetComponent<Transform>().eulerAngles;	
+	 DrivableCar.transform.position = new Vector3(DrivableCar.transform.position.x,1f, DrivableCar.transform.position.z);
 
 	 //Assign the car's GameManager to the player cars GameManager
-	 BULLETDAMAGE.GetComponent<PlayerCar>().GM = GM;
+	 DrivableCar.GetComponent<PlayerCar>().GM = GM;
 		
 	 //Set Player car type for repairs
-	 BULLETDAMAGE.GetComponent<PlayerCar>().CarType = CarType;
+	 DrivableCar.GetComponent<PlayerCar>().CarType = CarType;
 		
 	 //Enable Player car
-	 BULLETDAMAGE.GetComponent<PlayerCar>().SwitchToDrivingMode(true);
+	 DrivableCar.GetComponent<PlayerCar>().SwitchToDrivingMode(true);
 		
 	 //Set RCC car variables so the car can actually be drivable
-	 ReplacedCar = BULLETDAMAGE;
-	 GM.GameCamera.playerCar = BULLETDAMAGE.GetComponent<Transform>();
-	 GM.GameCamera.playerRigid = BULLETDAMAGE.GetComponent<Rigidbody>();
+	 ReplacedCar = DrivableCar;
+	 GM.GameCamera.playerCar = DrivableCar.GetComponent<Transform>();
+	 GM.GameCamera.playerRigid = DrivableCar.GetComponent<Rigidbody>();
 	
 	 //Add car to Player Vehicle list
-	 GM.PM.PlayerCars.Add(BULLETDAMAGE);		
+	 GM.PM.PlayerCars.Add(DrivableCar);		
 	
 	 //Control settings and steer slider etc etc
-	 RCCCarControllerV2 C = (RCCCarControllerV2)BULLETDAMAGE.GetComponent<RCCCarControllerV2>();
+	 RCCCarControllerV2 C = (RCCCarControllerV2)DrivableCar.GetComponent<RCCCarControllerV2>();
 	 RCCCarControllerV2 P = (RCCCarControllerV2)GM.PlayerCar.GetComponent<RCCCarControllerV2>();
 	 C.gasPedal = P.gasPedal;
 	 C.brakePedal = P.brakePedal;
@@ -260,10 +260,10 @@ public class AiCarScript : MonoBehaviour
 							   RB.isKinematic = true;
 							}			
 							
-						 distim+=Time.deltaTime;
-						 if(distim > AddRandomnessToTimer)
+						 CheckCollisionTimer+=Time.deltaTime;
+						 if(CheckCollisionTimer > AddRandomnessToTimer)
 						 {
-							 distim = 0;
+							 CheckCollisionTimer = 0;
 		 					 StartCoroutine(CheckCollision());
 						 }
 		
@@ -340,8 +340,8 @@ public class AiCarScript : MonoBehaviour
 				if (CarID != AIcars[i].GetComponent<AiCarScript>().CarID) 
 				{
 					Vector3 toTargetn = (AIcars[i].transform.position - transform.position).normalized;
-                    float nnm = Vector3.Dot (toTargetn, transform.forward);
-                    if (nnm > 0.7f && Vector3.Distance(transform.position, AIcars[i].transform.position) < 10f) 
+                    float dotAiCar = Vector3.Dot (toTargetn, transform.forward);
+                    if (dotAiCar > 0.7f && Vector3.Distance(transform.position, AIcars[i].transform.position) < 10f) 
 					{
 						FoundCollision = true;
 						CollisionDetected = true;
@@ -354,8 +354,8 @@ public class AiCarScript : MonoBehaviour
 		
 			/* Check for player car */
 			Vector3 toTargetp = (GM.PlayerGameObject.transform.position - transform.position).normalized;
-			float npm = Vector3.Dot (toTargetp, transform.forward);
-			if (npm > 0.7f && Vector3.Distance(transform.position, GM.PlayerGameObject.transform.position) < 10f) 
+			float dotPlayer = Vector3.Dot (toTargetp, transform.forward);
+			if (dotPlayer > 0.7f && Vector3.Distance(transform.position, GM.PlayerGameObject.transform.position) < 10f) 
 			{
 				FoundCollision = true;
 				CollisionDetected = true;
@@ -367,8 +367,8 @@ public class AiCarScript : MonoBehaviour
 			for (int i = 0; i < GM.PM.PlayerCars.Count; i++) 
 			{
 				Vector3 toTargetc = (GM.PM.PlayerCars[i].transform.position - transform.position).normalized;
-				float ncm = Vector3.Dot (toTargetc, transform.forward);
-				if (ncm > 0.7f && Vector3.Distance(transform.position, GM.PM.PlayerCars[i].transform.position) < 10f) 
+				float dotPlayerCar = Vector3.Dot (toTargetc, transform.forward);
+				if (dotPlayerCar > 0.7f && Vector3.Distance(transform.position, GM.PM.PlayerCars[i].transform.position) < 10f) 
 				{
 					FoundCollision = true;
 					CollisionDetected = true;
@@ -394,7 +394,7 @@ public class AiCarScript : MonoBehaviour
 			TurnedAmmount = 0;
 			TakeWP = false;
 		    TakeWPTimer = 0f;
-		    distim = 0f;
+		    CheckCollisionTimer = 0f;
 		    CollisionDetected = false;
     		Crashed = false;
 			GoingToCrash = false;

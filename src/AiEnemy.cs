@@ -71,8 +71,8 @@ public class AiEnemy : MonoBehaviour
                 fwd *= 50f; //raycast distance        
                 RaycastHit Hit; // Declare hit object for raycast
 				
-                Ray Ray = new Ray(Pos, fwd);   
-                if (Physics.Raycast(Ray, out Hit, 50f))
+                Ray SightRay = new Ray(Pos, fwd);   
+                if (Physics.Raycast(SightRay, out Hit, 50f))
                 {
 					//If raycast hits something, run this code
                     if(Hit.transform.name == "ThirdPersonController")
@@ -156,10 +156,10 @@ public class AiEnemy : MonoBehaviour
 					BulletSpreadPos.z = 15f;
 					BulletSpreadPos = transform.TransformDirection(BulletSpreadPos.normalized);
 		
-                    Ray R = new Ray(Pos, BulletSpreadPos);   
+                    Ray BulletRay = new Ray(Pos, BulletSpreadPos);   
         
 		            RaycastHit Hit; // Declare hit object for raycast
-			if (Physics.Raycast(R, out Hit, 50f))
+			if (Physics.Raycast(BulletRay, out Hit, 50f))
             {
                     if(Hit.transform.name == "ThirdPersonController")
                     {

@@ -91,15 +91,15 @@ public class AiManager : MonoBehaviour
 		}
 	}
 
-	public void DisableAiSwitch(bool BOOL)
+	public void DisableAiSwitch(bool Enable)
 	{
-		enabled = BOOL;
-		if(BOOL == true)
+		enabled = Enable;
+		if(Enable == true)
 		{
 			CollidersHolder.SetActive(true);
 		}
 
-		if(BOOL == false)
+		if(Enable == false)
 		{
 			if(Vector3.Distance(GM.PlayerGameObject.transform.position, OriginalStartPosition) > 30)
 			{
@@ -308,9 +308,9 @@ public class AiManager : MonoBehaviour
 					{	
 						Vector3 toTargetn = (AIcars[i].transform.position - this.transform.position).normalized;
 						
-						float nnm = Vector3.Dot(toTargetn, transform.forward);
+						float dotAiCar = Vector3.Dot(toTargetn, transform.forward);
 						
-						if(nnm > 0.7f && Vector3.Distance(transform.position, AIcars[i].transform.position) < CollisionDetectedWithin)
+						if(dotAiCar > 0.7f && Vector3.Distance(transform.position, AIcars[i].transform.position) < CollisionDetectedWithin)
 						{
 							FoundCollision = true;
 							CollisionDetected = true;
@@ -328,9 +328,9 @@ public class AiManager : MonoBehaviour
 			{
 				Vector3 toTargetn = (GM.PM.PlayerCars[i].transform.position - this.transform.position).normalized;
 				
-				float nnm = Vector3.Dot(toTargetn, transform.forward);
+				float dotPlayerCar = Vector3.Dot(toTargetn, transform.forward);
 				
-				if(nnm > 0.7f && Vector3.Distance(transform.position, GM.PM.PlayerCars[i].transform.position) < CollisionDetectedWithin)
+				if(dotPlayerCar > 0.7f && Vector3.Distance(transform.position, GM.PM.PlayerCars[i].transform.position) < CollisionDetectedWithin)
 				{
 					FoundCollision = true;
 					CollisionDetected = true;
@@ -344,9 +344,9 @@ public class AiManager : MonoBehaviour
 		yield return null;
 
 		Vector3 toTarget = (GM.PlayerGameObject.transform.position - this.transform.position).normalized;
-		float nnn = Vector3.Dot(toTarget, transform.forward);
+		float dotPlayer = Vector3.Dot(toTarget, transform.forward);
 
-		if(nnn > 0.7f && Vector3.Distance(transform.position, GM.PlayerGameObject.transform.position) < CollisionDetectedWithin)
+		if(dotPlayer > 0.7f && Vector3.Distance(transform.position, GM.PlayerGameObject.transform.position) < CollisionDetectedWithin)
 		{
 			FoundCollision = true;
 			CollisionDetected = true;

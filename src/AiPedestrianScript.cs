@@ -37,7 +37,7 @@ public class AiPedestrianScript : MonoBehaviour
 	private Vector3 OriginalStartRotation;
 	private float AddRandomnessToTimer;
 	private float TakeWPTimer;
-	private float distim;
+	private float CheckCollisionTimer;
 	private float ColTimer;
 	
 	private int FrameSkipTimer;
@@ -72,12 +72,12 @@ public class AiPedestrianScript : MonoBehaviour
 		LastPosition = transform.position;
 	}
 	
-	public void DisablePedestrianSwitch(bool BOOL)
+	public void DisablePedestrianSwitch(bool Enable)
 	{
-		enabled = BOOL;
-		ColliderHolder.SetActive(BOOL);
+		enabled = Enable;
+		ColliderHolder.SetActive(Enable);
 		
-		if(BOOL == false && GM != null)
+		if(Enable == false && GM != null)
 		{
 			if(Vector3.Distance(GM.PlayerGameObject.transform.position, OriginalStartPosition) > 30)
 			{
@@ -106,20 +106,20 @@ public class AiPedestrianScript : MonoBehaviour
 		Dead = true;
 		RB.isKinematic = false;
 		RB.useGravity = true;
-		int ran = Random.Range(0, 3);
-		if(ran == 0)
+		int RandomForce = Random.Range(0, 3);
+		if(RandomForce == 0)
 		{
 			RB.AddRelativeForce(transform.up * 50000);
 			RB.AddRelativeTorque(transform.forward * 70000);
 			RB.AddRelativeTorque(transform.right * Random.Range(-80000, 80000));
 		}
-		else if(ran == 1)
+		else if(RandomForce == 1)
 		{
 			RB.AddRelativeForce(transform.up * 50000);
 			RB.AddRelativeTorque(-transform.forward * 70000);
 			RB.AddRelativeTorque(transform.right * Random.Range(-80000, 80000));
 		}
-		else if(ran == 2)
+		else if(RandomForce == 2)
 		{
 			RB.AddRelativeForce(transform.up * 50000);
 			RB.AddRelativeTorque(transform.forward * 70000);
@@ -181,12 +181,12 @@ public class AiPedestrianScript : MonoBehaviour
 						{
 							if(RB.useGravity == false)
 							{
-								int MiddleNumber = 8;
+								int ChanceRange = 8;
 								if(GM.PM.PlayerMovementMode == 2)
 								{
-									MiddleNumber = 10;
+									ChanceRange = 10;
 								}									
-								int RandomNum = Random.Range(0, MiddleNumber);								
+								int RandomNum = Random.Range(0, ChanceRange);								
 								if(RandomNum == 0)
 								{
 									if(CheckForFront() == true)
@@ -225,10 +225,10 @@ public class AiPedestrianScript : MonoBehaviour
 							RB.isKinematic = true;
 						}
 						
-						distim += Time.deltaTime;
-						if(distim > AddRandomnessToTimer)
+						CheckCollisionTimer += Time.deltaTime;
+						if(CheckCollisionTimer > AddRandomnessToTimer)
 						{
-							distim = 0;
+							CheckCollisionTimer = 0;
 							StartCoroutine(CheckCollision());
 						}
 						
@@ -349,10 +349,10 @@ public class AiPedestrianScript : MonoBehaviour
 		ColDetected = false;          
 		Vector3 toTargetn = (GM.PlayerGameObject.transform.position - this.transform.position).normalized;    
 		yield return null;
-		float nnm = Vector3.Dot(toTargetn, transform.forward);    
+		float dotPlayer = Vector3.Dot(toTargetn, transform.forward);    
 		yield return null;
 		
-		if(nnm > 0.8f  && nnm < 1f && Vector3.Distance(transform.position, GM.PlayerGameObject.transform.position) < 10)
+		if(dotPlayer > 0.8f  && dotPlayer < 1f && Vector3.Distance(transform.position, GM.PlayerGameObject.transform.position) < 10)
 		{
 			CollisionDetected();
 		}
@@ -364,7 +364,7 @@ public class AiPedestrianScript : MonoBehaviour
 		TurnedAmmount = 0f;
 		TakeWP = false;
 		TakeWPTimer = 0f;
-		distim = 0f;
+		CheckCollisionTimer = 0f;
 		DeathTimer = 0f;
 		
 		ColDetected = false;

@@ -12,7 +12,7 @@ public class ArrowIndicator : MonoBehaviour
 	public Texture2D DollarIcon;
     public Camera Cam;
 
-    private Transform TCT;
+    private Transform IndicatorTransform;
     public float distanceAbove = 20;
     public float blindSpot = 0.5F;
     public float hoverAngle = 270;
@@ -26,7 +26,7 @@ public class ArrowIndicator : MonoBehaviour
 
     public void Start() 
 	{
-		TCT = Indicator.transform;
+		IndicatorTransform = Indicator.transform;
         CheckMission();
 	}
 
@@ -95,25 +95,25 @@ public class ArrowIndicator : MonoBehaviour
 				
 			if ((Vector3.Dot(transform.forward, (pos - transform.position))) >= 0) 
 			{
-                TCT.localPosition = new Vector3((adjustedPos.x - (Screen.width/2)), (adjustedPos.y - (Screen.height/2)), 0);
+                IndicatorTransform.localPosition = new Vector3((adjustedPos.x - (Screen.width/2)), (adjustedPos.y - (Screen.height/2)), 0);
 			}
 
-			if(TCT.localPosition.x > (Screen.width/2)-50)
+			if(IndicatorTransform.localPosition.x > (Screen.width/2)-50)
 			{
-				TCT.localPosition = new Vector3((Screen.width/2)-50, TCT.localPosition.y, TCT.localPosition.z);
+				IndicatorTransform.localPosition = new Vector3((Screen.width/2)-50, IndicatorTransform.localPosition.y, IndicatorTransform.localPosition.z);
 			}
-			if(TCT.localPosition.x < -((Screen.width/2)-50))
+			if(IndicatorTransform.localPosition.x < -((Screen.width/2)-50))
 			{
-				TCT.localPosition = new Vector3(-((Screen.width/2)-50), TCT.localPosition.y, TCT.localPosition.z);
+				IndicatorTransform.localPosition = new Vector3(-((Screen.width/2)-50), IndicatorTransform.localPosition.y, IndicatorTransform.localPosition.z);
 			}
 
-			if(TCT.localPosition.y > (Screen.height/2)-50)
+			if(IndicatorTransform.localPosition.y > (Screen.height/2)-50)
 			{
-				TCT.localPosition = new Vector3(TCT.localPosition.x, (Screen.height/2)-50, TCT.localPosition.z);
+				IndicatorTransform.localPosition = new Vector3(IndicatorTransform.localPosition.x, (Screen.height/2)-50, IndicatorTransform.localPosition.z);
 			}
-			if(TCT.localPosition.y < -((Screen.height/2)+-50))
+			if(IndicatorTransform.localPosition.y < -((Screen.height/2)+-50))
 			{
-				TCT.localPosition = new Vector3(TCT.localPosition.x, -((Screen.height/2)-50), TCT.localPosition.z);
+				IndicatorTransform.localPosition = new Vector3(IndicatorTransform.localPosition.x, -((Screen.height/2)-50), IndicatorTransform.localPosition.z);
 			}
 		}
 	}

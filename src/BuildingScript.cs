@@ -100,10 +100,10 @@ public class BuildingScript : MonoBehaviour
 					if (BAS.EnterExit2 != null)
 					{
 						//Random between 2 ways in/out of building
-						int EE = Random.Range(1,3);
+						int EntryNumber = Random.Range(1,3);
 						// Reads the field by name, so EnterExit1 and EnterExit2 must keep these
 						// exact names.
-						GameObject EnterExit = BAS.GetType().GetField("EnterExit" + EE).GetValue(BAS) as GameObject; 
+						GameObject EnterExit = BAS.GetType().GetField("EnterExit" + EntryNumber).GetValue(BAS) as GameObject; 
 						
 						GM.PlayerCharacter.transform.position = EnterExit.transform.position;
 						GM.PlayerCharacter.transform.eulerAngles = EnterExit.transform.eulerAngles;
@@ -204,15 +204,15 @@ public class BuildingScript : MonoBehaviour
 			BAS.Setups[i].SetActive(false);
 		}
 		
-		int Rand = Random.Range(0,BAS.Setups.Length);
-		BAS.Setups[Rand].SetActive(true);
+		int SetupIndex = Random.Range(0,BAS.Setups.Length);
+		BAS.Setups[SetupIndex].SetActive(true);
 		
 		// One gangster per spawn point. The point's index becomes its GangsterIndex.
-		for (int i = 0; i < BAS.Setups[Rand].GetComponent<BuildingSetups>().GangsterSpawnpoints.Length; i++)
+		for (int i = 0; i < BAS.Setups[SetupIndex].GetComponent<BuildingSetups>().GangsterSpawnpoints.Length; i++)
 		{
 			GameObject Gangster = Instantiate(Resources.Load("Gangsters/Gangster_" + Random.Range(1,2), typeof(GameObject))) as GameObject;
-			Gangster.transform.position = BAS.Setups[Rand].GetComponent<BuildingSetups>().GangsterSpawnpoints[i].transform.position;
-			Gangster.transform.eulerAngles = BAS.Setups[Rand].GetComponent<BuildingSetups>().GangsterSpawnpoints[i].transform.eulerAngles;
+			Gangster.transform.position = BAS.Setups[SetupIndex].GetComponent<BuildingSetups>().GangsterSpawnpoints[i].transform.position;
+			Gangster.transform.eulerAngles = BAS.Setups[SetupIndex].GetComponent<BuildingSetups>().GangsterSpawnpoints[i].transform.eulerAngles;
 			
 			Gangster.GetComponent<EnemyGangster>().GM = GM;
 			Gangster.GetComponent<EnemyGangster>().GangsterIndex = i;

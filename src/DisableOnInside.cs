@@ -1,21 +1,21 @@
 using UnityEngine;
 
 /// <summary>
-/// Acts only when the player moves in or out of a building, not every frame. flag starts false, so
+/// Acts only when the player moves in or out of a building, not every frame. ComponentsOn starts false, so
 /// the first frame outside turns everything on.
 /// </summary>
 public class DisableOnInside : MonoBehaviour {
 
-	private bool flag;
+	private bool ComponentsOn;
 	public GameManager GM;
 	public MonoBehaviour[] Components;
 	public ParticleSystem[] Particles;
 
 	private void Update ()
 	{
-		if (this.flag && this.GM.IsInsideBuilding)
+		if (this.ComponentsOn && this.GM.IsInsideBuilding)
 		{
-			this.flag = false;
+			this.ComponentsOn = false;
 
 			if (this.Components != null)
 			{
@@ -36,9 +36,9 @@ public class DisableOnInside : MonoBehaviour {
 				}
 			}
 		}
-		else if (!this.flag && !this.GM.IsInsideBuilding)
+		else if (!this.ComponentsOn && !this.GM.IsInsideBuilding)
 		{
-			this.flag = true;
+			this.ComponentsOn = true;
 
 			if (this.Components != null)
 			{

@@ -149,9 +149,9 @@ public class EnemyGangster : MonoBehaviour
 		Position.y += 1.5f;
 	
 		// Up to 1.5 sideways against 15 forward gives a spread of up to about 5.7 degrees.
-		Vector3 dirY = Random.insideUnitCircle * 1.5f;
-		dirY.z = 15;
-		Vector3 Direction = transform.TransformDirection(dirY.normalized);
+		Vector3 Spread = Random.insideUnitCircle * 1.5f;
+		Spread.z = 15;
+		Vector3 Direction = transform.TransformDirection(Spread.normalized);
 		Ray ray = new Ray(Position, Direction);
 		
 		RaycastHit hit;

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class FinishSpotFader : MonoBehaviour 
 {
-	private bool Switch = false;
+	private bool FadingOut = false;
 	public float MinFade = 0.1f;
 	public float MaxFade = 0.2f;
 	
@@ -20,7 +20,7 @@ public class FinishSpotFader : MonoBehaviour
 	{
 		Color TempColor = GetComponent<Renderer>().material.color;
 		
-		if (Switch)
+		if (FadingOut)
 		{
 			// A step of 0.002 per frame ties the speed to the frame rate. From 0.1 to 0.2 takes 50
 			// frames.
@@ -28,7 +28,7 @@ public class FinishSpotFader : MonoBehaviour
 			
 			if (TempColor.a < MinFade)
 			{
-				Switch = false;
+				FadingOut = false;
 			}
 		}
 		else
@@ -37,7 +37,7 @@ public class FinishSpotFader : MonoBehaviour
 			
 			if (TempColor.a > MaxFade)
 			{
-				Switch = true;
+				FadingOut = true;
 			}
 		}
 		

@@ -292,7 +292,7 @@ public class GameManager : MonoBehaviour {
     float CheckLastMissionTime = 0;
 
     bool PlayerMoveDown = false;
-    bool PlayerMoveup = false;
+    bool PlayerMoveUp = false;
     float PlayerMoveMaxY = 0;
     
 
@@ -344,9 +344,9 @@ public class GameManager : MonoBehaviour {
         CarDeliverySpotArray = GameObject.FindGameObjectsWithTag("CarDeliverySpot");
         BuildingArray = GameObject.FindGameObjectsWithTag("Building");
 
-        for (int Gos = 0; Gos < BuildingArray.Length; Gos++)
+        for (int i = 0; i < BuildingArray.Length; i++)
         {
-            Debug.Log(BuildingArray[Gos].name);
+            Debug.Log(BuildingArray[i].name);
         }
 
         for (int i = 0; i < PackageSpawnArray.Length; i++)
@@ -481,7 +481,7 @@ public class GameManager : MonoBehaviour {
             PlayerCharacter.transform.Translate(-Vector3.up * 0.01f);
         }
 
-        if (PlayerMoveup)
+        if (PlayerMoveUp)
         {
             PlayerCharacter.transform.Translate(Vector3.up * 0.01f);
 
@@ -495,42 +495,42 @@ public class GameManager : MonoBehaviour {
 
     public void UpdateMoneyLabel()
     {
-        string MoneyText_1 = Money.ToString();
+        string MoneyText = Money.ToString();
 
         // Groups digits with dots for lengths 4 to 9 only, e.g. 1234 gives "1.234" and 1234567
         // gives "1.2345678"-style two passes: the insert at 1 yields "1.234567", then the insert
         // at 5 yields "1.234.567". Shorter or longer strings are shown unchanged.
-        if (MoneyText_1.Length == 4)
+        if (MoneyText.Length == 4)
         {
-            MoneyText_1 = MoneyText_1.Insert(1, ".");
+            MoneyText = MoneyText.Insert(1, ".");
         }
-        else if (MoneyText_1.Length == 5)
+        else if (MoneyText.Length == 5)
         {
-            MoneyText_1 = MoneyText_1.Insert(2, ".");
+            MoneyText = MoneyText.Insert(2, ".");
         }
-        else if (MoneyText_1.Length == 6)
+        else if (MoneyText.Length == 6)
         {
-            MoneyText_1 = MoneyText_1.Insert(3, ".");
+            MoneyText = MoneyText.Insert(3, ".");
         }
-        else if (MoneyText_1.Length == 7)
+        else if (MoneyText.Length == 7)
         {
             // The second insert index counts the dot added by the first insert, which is why it is
             // 4 more than the first, not 3.
-            MoneyText_1 = MoneyText_1.Insert(1, ".");
-            MoneyText_1 = MoneyText_1.Insert(5, ".");
+            MoneyText = MoneyText.Insert(1, ".");
+            MoneyText = MoneyText.Insert(5, ".");
         }
-        else if (MoneyText_1.Length == 8)
+        else if (MoneyText.Length == 8)
         {
-            MoneyText_1 = MoneyText_1.Insert(2, ".");
-            MoneyText_1 = MoneyText_1.Insert(6, ".");
+            MoneyText = MoneyText.Insert(2, ".");
+            MoneyText = MoneyText.Insert(6, ".");
         }
-        else if (MoneyText_1.Length == 9)
+        else if (MoneyText.Length == 9)
         {
-            MoneyText_1 = MoneyText_1.Insert(3, ".");
-            MoneyText_1 = MoneyText_1.Insert(7, ".");
+            MoneyText = MoneyText.Insert(3, ".");
+            MoneyText = MoneyText.Insert(7, ".");
         }
 
-        MoneyLabel.text = MoneyText_1;
+        MoneyLabel.text = MoneyText;
         GoldBarLabel.text = GoldBars.ToString();
     }
     
@@ -1380,7 +1380,7 @@ public class GameManager : MonoBehaviour {
 
     public void BuyCar(int ID, bool FromList = false)
     {
-        bool BuyCar = false;
+        bool Paid = false;
 
         // Prices and car objects are looked up by field name, so ID must match an existing
         // CarBuyPrice_ and PlayerCarGO_ field.
@@ -1391,9 +1391,9 @@ public class GameManager : MonoBehaviour {
         if (Money >= MoneyToBuy)
         {
             Money -= MoneyToBuy;
-            BuyCar = true;
+            Paid = true;
         }
-        if (BuyCar)
+        if (Paid)
         {
             PM.OwnedCar = ID;
             SAVE.SaveGame(false);
@@ -1951,9 +1951,9 @@ public class GameManager : MonoBehaviour {
         // Projects a point 2 units above POS, then shifts by half the screen size so the position
         // is relative to the screen centre. For example, on a 1920x1080 screen a point projected
         // at (960, 540) lands at local (0, 0).
-        Vector3 WTSP = GameCamera.GetComponent<Camera>().WorldToScreenPoint(new Vector3(POS.x , POS.y + 2  , POS.z));
+        Vector3 ScreenPoint = GameCamera.GetComponent<Camera>().WorldToScreenPoint(new Vector3(POS.x , POS.y + 2  , POS.z));
 
-        PooledLabelArray[PooledLabelUsed].transform.localPosition = new Vector3(WTSP.x  - (Screen.width / 2), WTSP.y - (Screen.height / 2), 0);
+        PooledLabelArray[PooledLabelUsed].transform.localPosition = new Vector3(ScreenPoint.x  - (Screen.width / 2), ScreenPoint.y - (Screen.height / 2), 0);
         PooledLabelArray[PooledLabelUsed].GetComponent<UILabel>().text = TXT;
         PooledLabelArray[PooledLabelUsed].SetActive(true);
 
@@ -2579,7 +2579,7 @@ public class GameManager : MonoBehaviour {
         SM.PlayEnterCar();
 
         // The height is recorded and the character is dropped to y = -1. Update then raises it
-        // 0.01 per frame while PlayerMoveup is set, capped at this recorded height.
+        // 0.01 per frame while PlayerMoveUp is set, capped at this recorded height.
         PlayerMoveMaxY = PlayerCharacter.transform.position.y;
         PlayerCharacter.transform.position = new Vector3(PlayerCharacter.transform.position.x, -1, PlayerCharacter.transform.position.z);
 
@@ -2588,9 +2588,9 @@ public class GameManager : MonoBehaviour {
 
         // The raise is per frame, so its distance depends on frame rate. At 60 fps, 2.9 s is about
         // 174 frames, which is about 1.74 units. PM.SetCorrectYPosition runs afterwards.
-        PlayerMoveup = true;
+        PlayerMoveUp = true;
         yield return new WaitForSeconds(2.9f);
-        PlayerMoveup = false;
+        PlayerMoveUp = false;
 
         PM.PlayingEnterExitCarAnimation = false;
         TPC.m_Animator.SetBool("ExitCar", false);
@@ -2667,10 +2667,10 @@ public class GameManager : MonoBehaviour {
         MiniMap.GetComponent<UIMiniMap>().target = PlayerCharacter.transform;
     }
 
-    IEnumerator ShowCarLogo(Texture2D CL)
+    IEnumerator ShowCarLogo(Texture2D Logo)
     {
         CarLogo.gameObject.SetActive(true);
-        CarLogo.mainTexture = CL;
+        CarLogo.mainTexture = Logo;
         // The logo stays on screen for 5 seconds.
         yield return new WaitForSeconds(5);
         CarLogo.gameObject.SetActive(false);

@@ -46,23 +46,23 @@ public class PlayerCar : MonoBehaviour {
 		}
 	}
 
-	public void SwitchToDrivingMode(bool BOOL)
+	public void SwitchToDrivingMode(bool Enable)
 	{
-		if (BOOL) {
+		if (Enable) {
 			GM.GameCamera.playerCar = GetComponent<Transform> ();
 			GM.GameCamera.playerRigid = GetComponent<Rigidbody> ();
 			GM.PlayerGameObject = this.gameObject;
 		}
-		GetComponent<RCCCarControllerV2> ().enabled = BOOL;
-		GetComponent<RCCCarCameraConfig> ().enabled = BOOL;
-		this.enabled = BOOL;
+		GetComponent<RCCCarControllerV2> ().enabled = Enable;
+		GetComponent<RCCCarCameraConfig> ().enabled = Enable;
+		this.enabled = Enable;
 
 	}
 
-	public void SwitchToMergedModel(bool BOOL)
+	public void SwitchToMergedModel(bool Merged)
 	{
-		CarMerged.SetActive (BOOL);
-		CarNotMerged.SetActive (!BOOL);
+		CarMerged.SetActive (Merged);
+		CarNotMerged.SetActive (!Merged);
 	}
 
 	public void OnTriggerEnter(Collider other)
@@ -109,17 +109,17 @@ public class PlayerCar : MonoBehaviour {
 					AI.CrashAi ();
 				}
 				else {
-					int move = Random.Range (0, 4);
-					if (move == 0) {
+					int RandomNum = Random.Range (0, 4);
+					if (RandomNum == 0) {
 						GM.SpawnPooledTextLabel (other.gameObject.transform.localPosition, "Hey!", false, true);
 					}
-					if (move == 1) {
+					if (RandomNum == 1) {
 						GM.SpawnPooledTextLabel (other.gameObject.transform.localPosition, "Watch it!", false, true);
 					}
-					if (move == 2) {
+					if (RandomNum == 2) {
 						GM.SpawnPooledTextLabel (other.gameObject.transform.localPosition, "Watch out!", false, true);
 					}
-					if (move == 3) {
+					if (RandomNum == 3) {
 						GM.SpawnPooledTextLabel (other.gameObject.transform.localPosition, "Look out!", false, true);
 					}
 					AI.IdleOrParkAI ();

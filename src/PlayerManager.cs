@@ -103,7 +103,7 @@ public class PlayerManager : MonoBehaviour {
 	
 	public bool CombatMode;
 	
-	float CheckEnemyInRange;
+	float CheckEnemyInRangeTimer;
 	bool WeaponReadyToFire = true;
 	bool FireWhenReady;
 	
@@ -124,7 +124,7 @@ public class PlayerManager : MonoBehaviour {
 	bool EnteredMissionArea;
 	
 	//shootout
-	bool FinishSHootoutMission;
+	bool FinishShootoutMission;
 	float ShootoutFinishTimer;
 	
 	//stamina
@@ -135,8 +135,6 @@ public class PlayerManager : MonoBehaviour {
 	//Estate timer
 	public float CheckEstateTimer;
 	public bool CameraResetToBackposition;
-	
-	Color TempC;
 	
 	void Start(){
 		TPC = GM.PlayerCharacter.GetComponent<ThirdPersonCharacter>();
@@ -151,11 +149,11 @@ public class PlayerManager : MonoBehaviour {
 	}
 	
 	void Update(){
-		if(FinishSHootoutMission){
+		if(FinishShootoutMission){
 			ShootoutFinishTimer += Time.deltaTime;
 			if(ShootoutFinishTimer > 2f){
 				ShootoutFinishTimer = 0f;
-				FinishSHootoutMission = false;
+				FinishShootoutMission = false;
 				GM.WalkingControls.SetActive(true);
 				ExitCombatMode();
 				Debug.Log("All Gangsters defeated");
@@ -177,22 +175,22 @@ public class PlayerManager : MonoBehaviour {
 		}
 		
 		if(FadeInStaminaBar){
-			TempC = SliderFG.color;
-			TempC.a += 0.05f;
-			if(TempC.a > 1){
-				TempC.a = 1;
+			SliderColor = SliderFG.color;
+			SliderColor.a += 0.05f;
+			if(SliderColor.a > 1){
+				SliderColor.a = 1;
 			}
-			SliderFG.color = TempC;
-			SliderBG.color = TempC;
+			SliderFG.color = SliderColor;
+			SliderBG.color = SliderColor;
 		}else{
-			if(TempC.a >= 0){
-				TempC = SliderFG.color;
-				TempC.a -= 0.05f;
-				if(TempC.a < 0){
-					TempC.a = 0;
+			if(SliderColor.a >= 0){
+				SliderColor = SliderFG.color;
+				SliderColor.a -= 0.05f;
+				if(SliderColor.a < 0){
+					SliderColor.a = 0;
 				}
-				SliderFG.color = TempC;
-				SliderBG.color = TempC;
+				SliderFG.color = SliderColor;
+				SliderBG.color = SliderColor;
 			}
 		}
 		
@@ -411,9 +409,9 @@ public class PlayerManager : MonoBehaviour {
 				}
 			}
 			
-			CheckEnemyInRange += Time.deltaTime;
-			if(CheckEnemyInRange > 1f){
-				CheckEnemyInRange = 0f;
+			CheckEnemyInRangeTimer += Time.deltaTime;
+			if(CheckEnemyInRangeTimer > 1f){
+				CheckEnemyInRangeTimer = 0f;
 				CheckEnemyVisibility();
 			}
 		}
@@ -493,7 +491,7 @@ public class PlayerManager : MonoBehaviour {
 					}
 					
 					if(GM.GangstersToKill <= 0){
-						FinishSHootoutMission = true;
+						FinishShootoutMission = true;
 						
 						GM.SpawnPooledTextLabel(GM.PlayerGameObject.transform.position,"+30XP",false, false);
 					}else{
@@ -1048,7 +1046,7 @@ public class PlayerManager : MonoBehaviour {
 		GM.IsInsideBuilding = false;
 		BuildingWaitToMove = true;
 		
-		CheckEnemyInRange = 0f;
+		CheckEnemyInRangeTimer = 0f;
 		CanEnterExitBuilding = false;
 		
 		GM.EnterExitCombatModeTexture.gameObject.SetActive(true);

@@ -49,15 +49,15 @@ public class PopMenu : MonoBehaviour {
 	
 	int AcceptCase;
 	
-	public void NewPopMenu(int Lay,  bool ContinueBtn, int MissionT, string TXT, Texture2D Im = null, bool Timed = false, string DeclineText = "", string AcceptText = ""){
+	public void NewPopMenu(int Layout,  bool ContinueBtn, int Case, string TXT, Texture2D Im = null, bool Timed = false, string DeclineText = "", string AcceptText = ""){
 		PopOpen = true;
 		GM.Paused = true;
 		
-		ChooseLayout(Lay);
+		ChooseLayout(Layout);
 		
 		Txt.text = TXT;
 		if(Image != null){Image.mainTexture = Im;}
-		AcceptCase = MissionT;
+		AcceptCase = Case;
 		
 		this.gameObject.SetActive(true);
 		
@@ -92,7 +92,7 @@ public class PopMenu : MonoBehaviour {
             Layout_2_AcceptText.text = "Accept";
         }
 
-        if(Lay == 4)
+        if(Layout == 4)
         {
             GM.Paused = false;
         }

@@ -4,9 +4,9 @@ public class RandomActivate : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		int RandomTimer = Random.Range(1,3);
+		int RandomChoice = Random.Range(1,3);
 		
-		if(RandomTimer == 1)
+		if(RandomChoice == 1)
 			this.gameObject.SetActive(false);
 	}
 	

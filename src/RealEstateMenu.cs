@@ -829,7 +829,7 @@ public class RealEstateMenu : MonoBehaviour
 		}
 	}
 	
-	public void SetItem(int ItemID, long CompTime)
+	public void SetItem(int ItemID, long TimeToComplete)
 	{
 		if(SelectedTab == 1)
 		{
@@ -838,42 +838,42 @@ public class RealEstateMenu : MonoBehaviour
 				if(SuperMarket_Slot_1_Item == 0)
 				{
 					SuperMarket_Slot_1_Item = ItemID;
-					PlayerPrefs.SetString("SuperMarket_Slot_1_Completion", (DateTime.Now.Ticks + CompTime).ToString());
+					PlayerPrefs.SetString("SuperMarket_Slot_1_Completion", (DateTime.Now.Ticks + TimeToComplete).ToString());
 					PlayerPrefs.SetInt("SuperMarket_Slot_1_Item", ItemID);
 					SelectTab_1();
 				}
 				else if(SuperMarketSlotAmmount >= 2 && SuperMarket_Slot_2_Item == 0)
 				{
 					SuperMarket_Slot_2_Item = ItemID;
-					PlayerPrefs.SetString("SuperMarket_Slot_2_Completion", (DateTime.Now.Ticks + CompTime).ToString());
+					PlayerPrefs.SetString("SuperMarket_Slot_2_Completion", (DateTime.Now.Ticks + TimeToComplete).ToString());
 					PlayerPrefs.SetInt("SuperMarket_Slot_2_Item", ItemID);
 					SelectTab_1();
 				}
 				else if(SuperMarketSlotAmmount >= 3 && SuperMarket_Slot_3_Item == 0)
 				{
 					SuperMarket_Slot_3_Item = ItemID;
-					PlayerPrefs.SetString("SuperMarket_Slot_3_Completion", (DateTime.Now.Ticks + CompTime).ToString());
+					PlayerPrefs.SetString("SuperMarket_Slot_3_Completion", (DateTime.Now.Ticks + TimeToComplete).ToString());
 					PlayerPrefs.SetInt("SuperMarket_Slot_3_Item", ItemID);
 					SelectTab_1();
 				}
 				else if(SuperMarketSlotAmmount >= 4 && SuperMarket_Slot_4_Item == 0)
 				{
 					SuperMarket_Slot_4_Item = ItemID;
-					PlayerPrefs.SetString("SuperMarket_Slot_4_Completion", (DateTime.Now.Ticks + CompTime).ToString());
+					PlayerPrefs.SetString("SuperMarket_Slot_4_Completion", (DateTime.Now.Ticks + TimeToComplete).ToString());
 					PlayerPrefs.SetInt("SuperMarket_Slot_4_Item", ItemID);
 					SelectTab_1();
 				}
 				else if(SuperMarketSlotAmmount >= 5 && SuperMarket_Slot_5_Item == 0)
 				{
 					SuperMarket_Slot_5_Item = ItemID;
-					PlayerPrefs.SetString("SuperMarket_Slot_5_Completion", (DateTime.Now.Ticks + CompTime).ToString());
+					PlayerPrefs.SetString("SuperMarket_Slot_5_Completion", (DateTime.Now.Ticks + TimeToComplete).ToString());
 					PlayerPrefs.SetInt("SuperMarket_Slot_5_Item", ItemID);
 					SelectTab_1();
 				}
 				else if(SuperMarketSlotAmmount >= 6 && SuperMarket_Slot_6_Item == 0)
 				{
 					SuperMarket_Slot_6_Item = ItemID;
-					PlayerPrefs.SetString("SuperMarket_Slot_6_Completion", (DateTime.Now.Ticks + CompTime).ToString());
+					PlayerPrefs.SetString("SuperMarket_Slot_6_Completion", (DateTime.Now.Ticks + TimeToComplete).ToString());
 					PlayerPrefs.SetInt("SuperMarket_Slot_6_Item", ItemID);
 					SelectTab_1();
 				}
@@ -925,42 +925,42 @@ public class RealEstateMenu : MonoBehaviour
 				if(Restaurant_Slot_1_Item == 0)
 				{
 					Restaurant_Slot_1_Item = ItemID;
-					PlayerPrefs.SetString("Restaurant_Slot_1_Completion", (DateTime.Now.Ticks + CompTime).ToString());
+					PlayerPrefs.SetString("Restaurant_Slot_1_Completion", (DateTime.Now.Ticks + TimeToComplete).ToString());
 					PlayerPrefs.SetInt("Restaurant_Slot_1_Item", ItemID);
 					SelectTab_2();
 				}
 				else if(RestaurantSlotAmmount >= 2 && Restaurant_Slot_2_Item == 0)
 				{
 					Restaurant_Slot_2_Item = ItemID;
-					PlayerPrefs.SetString("Restaurant_Slot_2_Completion", (DateTime.Now.Ticks + CompTime).ToString());
+					PlayerPrefs.SetString("Restaurant_Slot_2_Completion", (DateTime.Now.Ticks + TimeToComplete).ToString());
 					PlayerPrefs.SetInt("Restaurant_Slot_2_Item", ItemID);
 					SelectTab_2();
 				}
 				else if(RestaurantSlotAmmount >= 3 && Restaurant_Slot_3_Item == 0)
 				{
 					Restaurant_Slot_3_Item = ItemID;
-					PlayerPrefs.SetString("Restaurant_Slot_3_Completion", (DateTime.Now.Ticks + CompTime).ToString());
+					PlayerPrefs.SetString("Restaurant_Slot_3_Completion", (DateTime.Now.Ticks + TimeToComplete).ToString());
 					PlayerPrefs.SetInt("Restaurant_Slot_3_Item", ItemID);
 					SelectTab_2();
 				}
 				else if(RestaurantSlotAmmount >= 4 && Restaurant_Slot_4_Item == 0)
 				{
 					Restaurant_Slot_4_Item = ItemID;
-					PlayerPrefs.SetString("Restaurant_Slot_4_Completion", (DateTime.Now.Ticks + CompTime).ToString());
+					PlayerPrefs.SetString("Restaurant_Slot_4_Completion", (DateTime.Now.Ticks + TimeToComplete).ToString());
 					PlayerPrefs.SetInt("Restaurant_Slot_4_Item", ItemID);
 					SelectTab_2();
 				}
 				else if(RestaurantSlotAmmount >= 5 && Restaurant_Slot_5_Item == 0)
 				{
 					Restaurant_Slot_5_Item = ItemID;
-					PlayerPrefs.SetString("Restaurant_Slot_5_Completion", (DateTime.Now.Ticks + CompTime).ToString());
+					PlayerPrefs.SetString("Restaurant_Slot_5_Completion", (DateTime.Now.Ticks + TimeToComplete).ToString());
 					PlayerPrefs.SetInt("Restaurant_Slot_5_Item", ItemID);
 					SelectTab_2();
 				}
 				else if(RestaurantSlotAmmount >= 6 && Restaurant_Slot_6_Item == 0)
 				{
 					Restaurant_Slot_6_Item = ItemID;
-					PlayerPrefs.SetString("Restaurant_Slot_6_Completion", (DateTime.Now.Ticks + CompTime).ToString());
+					PlayerPrefs.SetString("Restaurant_Slot_6_Completion", (DateTime.Now.Ticks + TimeToComplete).ToString());
 					PlayerPrefs.SetInt("Restaurant_Slot_6_Item", ItemID);
 					SelectTab_2();
 				}
@@ -1012,42 +1012,42 @@ public class RealEstateMenu : MonoBehaviour
 				if(Bar_Slot_1_Item == 0)
 				{
 					Bar_Slot_1_Item = ItemID;
-					PlayerPrefs.SetString("Bar_Slot_1_Completion", (DateTime.Now.Ticks + CompTime).ToString());
+					PlayerPrefs.SetString("Bar_Slot_1_Completion", (DateTime.Now.Ticks + TimeToComplete).ToString());
 					PlayerPrefs.SetInt("Bar_Slot_1_Item", ItemID);
 					SelectTab_3();
 				}
 				else if(BarSlotAmmount >= 2 && Bar_Slot_2_Item == 0)
 				{
 					Bar_Slot_2_Item = ItemID;
-					PlayerPrefs.SetString("Bar_Slot_2_Completion", (DateTime.Now.Ticks + CompTime).ToString());
+					PlayerPrefs.SetString("Bar_Slot_2_Completion", (DateTime.Now.Ticks + TimeToComplete).ToString());
 					PlayerPrefs.SetInt("Bar_Slot_2_Item", ItemID);
 					SelectTab_3();
 				}
 				else if(BarSlotAmmount >= 3 && Bar_Slot_3_Item == 0)
 				{
 					Bar_Slot_3_Item = ItemID;
-					PlayerPrefs.SetString("Bar_Slot_3_Completion", (DateTime.Now.Ticks + CompTime).ToString());
+					PlayerPrefs.SetString("Bar_Slot_3_Completion", (DateTime.Now.Ticks + TimeToComplete).ToString());
 					PlayerPrefs.SetInt("Bar_Slot_3_Item", ItemID);
 					SelectTab_3();
 				}
 				else if(BarSlotAmmount >= 4 && Bar_Slot_4_Item == 0)
 				{
 					Bar_Slot_4_Item = ItemID;
-					PlayerPrefs.SetString("Bar_Slot_4_Completion", (DateTime.Now.Ticks + CompTime).ToString());
+					PlayerPrefs.SetString("Bar_Slot_4_Completion", (DateTime.Now.Ticks + TimeToComplete).ToString());
 					PlayerPrefs.SetInt("Bar_Slot_4_Item", ItemID);
 					SelectTab_3();
 				}
 				else if(BarSlotAmmount >= 5 && Bar_Slot_5_Item == 0)
 				{
 					Bar_Slot_5_Item = ItemID;
-					PlayerPrefs.SetString("Bar_Slot_5_Completion", (DateTime.Now.Ticks + CompTime).ToString());
+					PlayerPrefs.SetString("Bar_Slot_5_Completion", (DateTime.Now.Ticks + TimeToComplete).ToString());
 					PlayerPrefs.SetInt("Bar_Slot_5_Item", ItemID);
 					SelectTab_3();
 				}
 				else if(BarSlotAmmount >= 6 && Bar_Slot_6_Item == 0)
 				{
 					Bar_Slot_6_Item = ItemID;
-					PlayerPrefs.SetString("Bar_Slot_6_Completion", (DateTime.Now.Ticks + CompTime).ToString());
+					PlayerPrefs.SetString("Bar_Slot_6_Completion", (DateTime.Now.Ticks + TimeToComplete).ToString());
 					PlayerPrefs.SetInt("Bar_Slot_6_Item", ItemID);
 					SelectTab_3();
 				}
@@ -1874,45 +1874,45 @@ public class RealEstateMenu : MonoBehaviour
 	private string ReturnTime(float time)
 	{
 		string r;
-		int i = Mathf.CeilToInt(time);
-		int m = 0;
-		int h = 0;
+		int Seconds = Mathf.CeilToInt(time);
+		int Minutes = 0;
+		int Hours = 0;
 		int or = 0;
 		
-		while(i > 59)
+		while(Seconds > 59)
 		{
-			i = i - 60;
-			m++;
+			Seconds = Seconds - 60;
+			Minutes++;
 			or++;
 		}
 		
-		if(m > 59)
+		if(Minutes > 59)
 		{
 			int am = 0;
 			
-			while(m > 59)
+			while(Minutes > 59)
 			{
-				m = m - 60;
-				h++;
+				Minutes = Minutes - 60;
+				Hours++;
 				am++;
 			}
 		}
 		
-		string CorrectSecond = i.ToString();
-		string CorrectMinute = m.ToString();
-		string CorrectHour = h.ToString();
+		string CorrectSecond = Seconds.ToString();
+		string CorrectMinute = Minutes.ToString();
+		string CorrectHour = Hours.ToString();
 		
-		if(i < 10)
+		if(Seconds < 10)
 		{
-			CorrectSecond = "0" + i;
+			CorrectSecond = "0" + Seconds;
 		}
-		if(m < 10)
+		if(Minutes < 10)
 		{
-			CorrectMinute = "0" + m;
+			CorrectMinute = "0" + Minutes;
 		}
-		if(h < 10)
+		if(Hours < 10)
 		{
-			CorrectHour = "0" + h;
+			CorrectHour = "0" + Hours;
 		}
 		
 		r = CorrectHour +":"+ CorrectMinute +":"+ CorrectSecond;

@@ -1,18 +1,18 @@
 using UnityEngine;
 
 public class RotationArroundZ : MonoBehaviour {
-int skip = 0;
-int sk = 50;
+int FramesSinceStep = 0;
+int FramesPerStep = 50;
 // Use this for initialization
 void Start () {
-// The int Random.Range excludes its upper bound, so sk ends in 50..99.
-sk += Random.Range(0,50); 
+// The int Random.Range excludes its upper bound, so FramesPerStep ends in 50..99.
+FramesPerStep += Random.Range(0,50); 
 }
 
 void Update () {
-skip++;
-if (skip > sk) {
-skip = 0;
+FramesSinceStep++;
+if (FramesSinceStep > FramesPerStep) {
+FramesSinceStep = 0;
 transform.Rotate(0f,0f,1f);
 }
 }

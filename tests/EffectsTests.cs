@@ -131,11 +131,11 @@ public class EffectsTests
 	public void PropsTurnAndShowAtRandomAndTheBladesTurnOnlyAfterTheirSkip()
 	{
 		Game.New(2);
-		// Game.New ran one frame: the blades turn one degree on their (sk + 1)th update.
+		// Game.New ran one frame: the blades turn one degree on their (FramesPerStep + 1)th update.
 		var blades = Game.Get<RotationArroundZ>("WindTurbine/Blades");
-		int sk = (int)typeof(RotationArroundZ).GetField("sk", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(blades);
-		Assert.InRange(sk, 50, 99);
-		for (int i = 1; i < sk; i++) Engine.Frame();
+		int framesPerStep = (int)typeof(RotationArroundZ).GetField("FramesPerStep", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(blades);
+		Assert.InRange(framesPerStep, 50, 99);
+		for (int i = 1; i < framesPerStep; i++) Engine.Frame();
 		Assert.Equal(0, blades.transform.eulerAngles.z, 2);
 		Engine.Frame();
 		Assert.Equal(1, blades.transform.eulerAngles.z, 2);
