@@ -176,8 +176,8 @@ public class AiCarScript : MonoBehaviour
 	 GM.PM.PlayerCars.Add(DrivableCar);		
 	
 	 //Control settings and steer slider etc etc
-	 RCCCarControllerV2 C = (RCCCarControllerV2)DrivableCar.GetComponent<RCCCarControllerV2>();
-	 RCCCarControllerV2 P = (RCCCarControllerV2)GM.PlayerCar.GetComponent<RCCCarControllerV2>();
+	 RCCCarControllerV2 C = DrivableCar.GetComponent<RCCCarControllerV2>();
+	 RCCCarControllerV2 P = GM.PlayerCar.GetComponent<RCCCarControllerV2>();
 	 C.gasPedal = P.gasPedal;
 	 C.brakePedal = P.brakePedal;
 	 C.leftArrow = P.leftArrow;
@@ -441,7 +441,7 @@ public class AiCarScript : MonoBehaviour
 	
 		if(other.gameObject.name == "Pedestrian_1(Clone)")
 		{
-			AiPedestrianScript P = (AiPedestrianScript)other.gameObject.GetComponent<AiPedestrianScript>();
+			AiPedestrianScript P = other.gameObject.GetComponent<AiPedestrianScript>();
 			if(!P.Dead) 
 			{
 				if(!Crashed) 
@@ -457,7 +457,7 @@ public class AiCarScript : MonoBehaviour
 	
 		if(other.gameObject.name == "Pedestrian_2(Clone)")
 		{
-			AiPedestrianScript P = (AiPedestrianScript)other.gameObject.GetComponent<AiPedestrianScript>();
+			AiPedestrianScript P = other.gameObject.GetComponent<AiPedestrianScript>();
 			if(!P.Dead) 
 			{
 				if(!Crashed) 
@@ -474,7 +474,7 @@ public class AiCarScript : MonoBehaviour
 	
 		if(other.gameObject.name == "Pedestrian_3(Clone)")
 		{
-			AiPedestrianScript P = (AiPedestrianScript)other.gameObject.GetComponent<AiPedestrianScript>();
+			AiPedestrianScript P = other.gameObject.GetComponent<AiPedestrianScript>();
 			if(!P.Dead) 
 			{
 				if(!Crashed) 
@@ -491,7 +491,7 @@ public class AiCarScript : MonoBehaviour
 	
 		if(other.gameObject.name == "Pedestrian_4(Clone)")
 		{
-			AiPedestrianScript P = (AiPedestrianScript)other.gameObject.GetComponent<AiPedestrianScript>();
+			AiPedestrianScript P = other.gameObject.GetComponent<AiPedestrianScript>();
 			if(!P.Dead) 
 			{
 				if(!Crashed) 
@@ -508,7 +508,7 @@ public class AiCarScript : MonoBehaviour
 
 		if(other.gameObject.name == "Pedestrian_5(Clone)")
 		{
-			AiPedestrianScript P = (AiPedestrianScript)other.gameObject.GetComponent<AiPedestrianScript>();
+			AiPedestrianScript P = other.gameObject.GetComponent<AiPedestrianScript>();
 			if(!P.Dead) 
 			{
 				if(!Crashed) 
@@ -525,7 +525,7 @@ public class AiCarScript : MonoBehaviour
 
 		if(other.gameObject.name == "Pedestrian_6(Clone)")
 		{
-			AiPedestrianScript P = (AiPedestrianScript)other.gameObject.GetComponent<AiPedestrianScript>();
+			AiPedestrianScript P = other.gameObject.GetComponent<AiPedestrianScript>();
 			if(!P.Dead) 
 			{
 				if(!Crashed) 

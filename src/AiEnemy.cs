@@ -223,7 +223,7 @@ public class AiEnemy : MonoBehaviour
 					{
 						GM.SM.PlayBodyHit();
 					    GM.SpawnPooledImpactEffect(Hit.point, Pos, 4);
-						AiManager AIMAN = (AiManager)Hit.transform.GetComponent<AiManager>();
+						AiManager AIMAN = Hit.transform.GetComponent<AiManager>();
 						AIMAN.Damage(BulletDamage);
 						GM.SpawnPooledTextLabel(GM.PlayerGameObject.transform.position, "$1", true, false);
 						GM.Money += 1;
@@ -236,7 +236,7 @@ public class AiEnemy : MonoBehaviour
 					{
 						GM.SM.PlayBulletImpactMetal();
 						GM.SpawnPooledImpactEffect(Hit.point, Pos, 6);
-						AiManager AIMAN = (AiManager)Hit.transform.GetComponent<AiManager>();
+						AiManager AIMAN = Hit.transform.GetComponent<AiManager>();
 						AIMAN.Damage(BulletDamage);
 					}
 					else if(Hit.transform.tag == "PlayerCar")

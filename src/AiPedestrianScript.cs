@@ -395,8 +395,6 @@ public class AiPedestrianScript : MonoBehaviour
 				LastCollidedWith = other.gameObject; 
 				WpTaken = 0;
 				
-				WaypointInfo WI = other.GetComponent<WaypointInfo>();
-				
 				turning_degree = other.GetComponent<WaypointInfo>().CalculateDegrees(transform, null);
 				if(turning_degree > 0f)
 				{ 

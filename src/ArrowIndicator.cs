@@ -111,7 +111,7 @@ public class ArrowIndicator : MonoBehaviour
 			{
 				IndicatorTransform.localPosition = new Vector3(IndicatorTransform.localPosition.x, (Screen.height/2)-50, IndicatorTransform.localPosition.z);
 			}
-			if(IndicatorTransform.localPosition.y < -((Screen.height/2)+-50))
+			if(IndicatorTransform.localPosition.y < -((Screen.height/2)-50))
 			{
 				IndicatorTransform.localPosition = new Vector3(IndicatorTransform.localPosition.x, -((Screen.height/2)-50), IndicatorTransform.localPosition.z);
 			}

@@ -498,8 +498,8 @@ public class GameManager : MonoBehaviour {
         string MoneyText = Money.ToString();
 
         // Groups digits with dots for lengths 4 to 9 only, e.g. 1234 gives "1.234" and 1234567
-        // gives "1.2345678"-style two passes: the insert at 1 yields "1.234567", then the insert
-        // at 5 yields "1.234.567". Shorter or longer strings are shown unchanged.
+        // gives "1.234.567" in two passes: the insert at 1 yields "1.234567", then the insert at 5
+        // yields "1.234.567". Shorter or longer strings are shown unchanged.
         if (MoneyText.Length == 4)
         {
             MoneyText = MoneyText.Insert(1, ".");

@@ -36,9 +36,7 @@ public class LoadingScreenScript : MonoBehaviour
     {
         HintsOff();
         int RandomHint = Random.Range(1, 10);
-        System.Object RH = this.GetType().GetField("Hint_" + RandomHint).GetValue(this);
-
-        GameObject Hint = ((GameObject)RH);
+        GameObject Hint = (GameObject)this.GetType().GetField("Hint_" + RandomHint).GetValue(this);
         Hint.SetActive(true);
     }
 

@@ -94,8 +94,7 @@ public class PlayerCar : MonoBehaviour {
 			GM.SAVE.SaveGame (false);
 		}
 		if (other.gameObject.tag == "AiCar" && RCCcontroller.speed > 2f) {
-			ContactPoint tempContact = other.contacts[0];
-			GM.SpawnPooledImpactEffect (tempContact.point, transform.position, 9);
+			GM.SpawnPooledImpactEffect (other.contacts[0].point, transform.position, 9);
 		}
 		if (other.gameObject.tag == "AiPedestrian") {
 			GM.SM.PlayBodyHit (); //<==SOUND//

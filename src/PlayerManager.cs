@@ -603,7 +603,6 @@ public class PlayerManager : MonoBehaviour {
 		JoystickSpeed = Mathf.Abs(MoveX + MoveY);
 		float FullRightJoystickSpeed = Mathf.Abs(MoveRX + MoveRY);
 		
-		float InitSpeed = JoystickSpeed;
 		UpdateAnimator(move);
 
 		Vector3 v = new Vector3( move.x, 0, move.y );
@@ -660,9 +659,9 @@ public class PlayerManager : MonoBehaviour {
 		
 		//pos + rot
 		if(!GM.PM.CombatMode){
-			transform.Translate(Vector3.forward * ((float)MoveSpeed * (JoystickSpeed)) * Time.deltaTime);	
+			transform.Translate(Vector3.forward * (MoveSpeed * JoystickSpeed) * Time.deltaTime);	
 		}else{
-			transform.Translate(new Vector3(move.x,0,move.y) * ((float)MoveSpeed * (JoystickSpeed)) * Time.deltaTime);
+			transform.Translate(new Vector3(move.x,0,move.y) * (MoveSpeed * JoystickSpeed) * Time.deltaTime);
 		}
 		
 		//camera follow player and reattatch to Y rotation

@@ -1111,11 +1111,11 @@ public class RealEstateMenu : MonoBehaviour
 		SuperMarket_Slot_4_Item = PlayerPrefs.GetInt("SuperMarket_Slot_4_Item");
 		SuperMarket_Slot_5_Item = PlayerPrefs.GetInt("SuperMarket_Slot_5_Item");
 		SuperMarket_Slot_6_Item = PlayerPrefs.GetInt("SuperMarket_Slot_6_Item");
-		SuperMarket_Item_2_Unlocked = PlayerPrefs.GetInt("SuperMarket_Item_2_Unlocked") == 1 ? true : false;
-		SuperMarket_Item_3_Unlocked = PlayerPrefs.GetInt("SuperMarket_Item_3_Unlocked") == 1 ? true : false;
-		SuperMarket_Item_4_Unlocked = PlayerPrefs.GetInt("SuperMarket_Item_4_Unlocked") == 1 ? true : false;
-		SuperMarket_Item_5_Unlocked = PlayerPrefs.GetInt("SuperMarket_Item_5_Unlocked") == 1 ? true : false;
-		SuperMarket_Item_6_Unlocked = PlayerPrefs.GetInt("SuperMarket_Item_6_Unlocked") == 1 ? true : false;
+		SuperMarket_Item_2_Unlocked = PlayerPrefs.GetInt("SuperMarket_Item_2_Unlocked") == 1;
+		SuperMarket_Item_3_Unlocked = PlayerPrefs.GetInt("SuperMarket_Item_3_Unlocked") == 1;
+		SuperMarket_Item_4_Unlocked = PlayerPrefs.GetInt("SuperMarket_Item_4_Unlocked") == 1;
+		SuperMarket_Item_5_Unlocked = PlayerPrefs.GetInt("SuperMarket_Item_5_Unlocked") == 1;
+		SuperMarket_Item_6_Unlocked = PlayerPrefs.GetInt("SuperMarket_Item_6_Unlocked") == 1;
 		SuperMarketSlotAmmount = PlayerPrefs.GetInt("SuperMarketSlotAmmount", 1);
 		
 		Item_1.mainTexture = SuperMarket_Item_1;
@@ -1338,11 +1338,11 @@ public class RealEstateMenu : MonoBehaviour
 		Restaurant_Slot_4_Item = PlayerPrefs.GetInt("Restaurant_Slot_4_Item");
 		Restaurant_Slot_5_Item = PlayerPrefs.GetInt("Restaurant_Slot_5_Item");
 		Restaurant_Slot_6_Item = PlayerPrefs.GetInt("Restaurant_Slot_6_Item");
-		Restaurant_Item_2_Unlocked = PlayerPrefs.GetInt("Restaurant_Item_2_Unlocked") == 1 ? true : false;
-		Restaurant_Item_3_Unlocked = PlayerPrefs.GetInt("Restaurant_Item_3_Unlocked") == 1 ? true : false;
-		Restaurant_Item_4_Unlocked = PlayerPrefs.GetInt("Restaurant_Item_4_Unlocked") == 1 ? true : false;
-		Restaurant_Item_5_Unlocked = PlayerPrefs.GetInt("Restaurant_Item_5_Unlocked") == 1 ? true : false;
-		Restaurant_Item_6_Unlocked = PlayerPrefs.GetInt("Restaurant_Item_6_Unlocked") == 1 ? true : false;
+		Restaurant_Item_2_Unlocked = PlayerPrefs.GetInt("Restaurant_Item_2_Unlocked") == 1;
+		Restaurant_Item_3_Unlocked = PlayerPrefs.GetInt("Restaurant_Item_3_Unlocked") == 1;
+		Restaurant_Item_4_Unlocked = PlayerPrefs.GetInt("Restaurant_Item_4_Unlocked") == 1;
+		Restaurant_Item_5_Unlocked = PlayerPrefs.GetInt("Restaurant_Item_5_Unlocked") == 1;
+		Restaurant_Item_6_Unlocked = PlayerPrefs.GetInt("Restaurant_Item_6_Unlocked") == 1;
 		RestaurantSlotAmmount = PlayerPrefs.GetInt("RestaurantSlotAmmount", 1);
 		
 		Item_1.mainTexture = Restaurant_Item_1;
@@ -1565,11 +1565,11 @@ public class RealEstateMenu : MonoBehaviour
 		Bar_Slot_4_Item = PlayerPrefs.GetInt("Bar_Slot_4_Item");
 		Bar_Slot_5_Item = PlayerPrefs.GetInt("Bar_Slot_5_Item");
 		Bar_Slot_6_Item = PlayerPrefs.GetInt("Bar_Slot_6_Item");
-		Bar_Item_2_Unlocked = PlayerPrefs.GetInt("Bar_Item_2_Unlocked") == 1 ? true : false;
-		Bar_Item_3_Unlocked = PlayerPrefs.GetInt("Bar_Item_3_Unlocked") == 1 ? true : false;
-		Bar_Item_4_Unlocked = PlayerPrefs.GetInt("Bar_Item_4_Unlocked") == 1 ? true : false;
-		Bar_Item_5_Unlocked = PlayerPrefs.GetInt("Bar_Item_5_Unlocked") == 1 ? true : false;
-		Bar_Item_6_Unlocked = PlayerPrefs.GetInt("Bar_Item_6_Unlocked") == 1 ? true : false;
+		Bar_Item_2_Unlocked = PlayerPrefs.GetInt("Bar_Item_2_Unlocked") == 1;
+		Bar_Item_3_Unlocked = PlayerPrefs.GetInt("Bar_Item_3_Unlocked") == 1;
+		Bar_Item_4_Unlocked = PlayerPrefs.GetInt("Bar_Item_4_Unlocked") == 1;
+		Bar_Item_5_Unlocked = PlayerPrefs.GetInt("Bar_Item_5_Unlocked") == 1;
+		Bar_Item_6_Unlocked = PlayerPrefs.GetInt("Bar_Item_6_Unlocked") == 1;
 		BarSlotAmmount = PlayerPrefs.GetInt("BarSlotAmmount", 1);
 		
 		Item_1.mainTexture = Bar_Item_1;
@@ -1873,28 +1873,22 @@ public class RealEstateMenu : MonoBehaviour
 	
 	private string ReturnTime(float time)
 	{
-		string r;
 		int Seconds = Mathf.CeilToInt(time);
 		int Minutes = 0;
 		int Hours = 0;
-		int or = 0;
 		
 		while(Seconds > 59)
 		{
 			Seconds = Seconds - 60;
 			Minutes++;
-			or++;
 		}
 		
 		if(Minutes > 59)
 		{
-			int am = 0;
-			
 			while(Minutes > 59)
 			{
 				Minutes = Minutes - 60;
 				Hours++;
-				am++;
 			}
 		}
 		
@@ -1915,8 +1909,6 @@ public class RealEstateMenu : MonoBehaviour
 			CorrectHour = "0" + Hours;
 		}
 		
-		r = CorrectHour +":"+ CorrectMinute +":"+ CorrectSecond;
-		
-		return r;
+		return CorrectHour +":"+ CorrectMinute +":"+ CorrectSecond;
 	}
 }

@@ -24,9 +24,6 @@ public LoadingScreenScript LSC;
 	/// </summary>
 	IEnumerator CheckTraffic()
 	{
-		int SpawnCarType = 1;
-		int SpawnPedestrianType = 1;
-
 		yield return null;
 		//Spawn Cars
 		AiCars = GameObject.FindGameObjectsWithTag("AiCar");
@@ -35,7 +32,7 @@ public LoadingScreenScript LSC;
 
 		for (int i = 0;i < AiCars.Length;i++){
 		// CarID is 1-based, and every car gets the same shared array.
-		AiCars[i].GetComponent<AiManager>().CarID = i+1;;
+		AiCars[i].GetComponent<AiManager>().CarID = i+1;
 		AiCars[i].GetComponent<AiManager>().AIcars = AiCars;
 		}
 
