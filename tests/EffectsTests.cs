@@ -1,4 +1,4 @@
-// Jobs 23 to 27: pickups, cameras and effects, links/ads/rating/quit, notifications and the car touch buttons;
+// Pickups, cameras and effects, links/ads/rating/quit, notifications and the car touch buttons;
 // and BuildingManager's list of owned buildings at the start.
 using System;
 using System.Linq;

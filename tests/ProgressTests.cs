@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Skills and levels, and the real estate production (jobs 16, 17).</summary>
+/// <summary>Skills and levels, and the real estate production.</summary>
 public class ProgressTests
 {
 	/// <summary>A package mission from its street trigger to the delivery: +15 XP.</summary>

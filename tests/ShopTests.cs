@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The car shop and garage, the weapon shop and the gold bar shop (jobs 11, 12, 15).</summary>
+/// <summary>The car shop and garage, the weapon shop and the gold bar shop.</summary>
 public class ShopTests
 {
 	static string PopText(int layout) { return Game.Get<UILabel>("Layout_" + layout + "_txt").text; }

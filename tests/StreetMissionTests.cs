@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 6 to 9: car robbery, package, shootout and building take-over, and their failure paths.</summary>
+/// <summary>Car robbery, package, shootout and building take-over, and their failure paths.</summary>
 public class StreetMissionTests
 {
 

@@ -1,4 +1,4 @@
-// Job 22: AiManager cars and pedestrians drive, turn at waypoints, stop for what is ahead, crash and idle on
+// AiManager cars and pedestrians drive, turn at waypoints, stop for what is ahead, crash and idle on
 // collisions, pay the player's car $1, and the LOD scripts pause and resume them.
 using UnityEngine;
 using Xunit;

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 4 and 5: walking and running on the joystick, and getting in and out of vehicles.</summary>
+/// <summary>Walking and running on the joystick, and getting in and out of vehicles.</summary>
 public class WalkAndVehicleTests
 {
 	static Vector3 Position(string name) { return Program.Find(name).transform.position; }
