@@ -339,8 +339,8 @@ public class AiCarScript : MonoBehaviour
 				{			
 				if (CarID != AIcars[i].GetComponent<AiCarScript>().CarID) 
 				{
-					Vector3 toTargetn = (AIcars[i].transform.position - transform.position).normalized;
-                    float dotAiCar = Vector3.Dot (toTargetn, transform.forward);
+					Vector3 toAiCar = (AIcars[i].transform.position - transform.position).normalized;
+                    float dotAiCar = Vector3.Dot (toAiCar, transform.forward);
                     if (dotAiCar > 0.7f && Vector3.Distance(transform.position, AIcars[i].transform.position) < 10f) 
 					{
 						FoundCollision = true;
@@ -353,8 +353,8 @@ public class AiCarScript : MonoBehaviour
 			}
 		
 			/* Check for player car */
-			Vector3 toTargetp = (GM.PlayerGameObject.transform.position - transform.position).normalized;
-			float dotPlayer = Vector3.Dot (toTargetp, transform.forward);
+			Vector3 toPlayer = (GM.PlayerGameObject.transform.position - transform.position).normalized;
+			float dotPlayer = Vector3.Dot (toPlayer, transform.forward);
 			if (dotPlayer > 0.7f && Vector3.Distance(transform.position, GM.PlayerGameObject.transform.position) < 10f) 
 			{
 				FoundCollision = true;
@@ -366,8 +366,8 @@ public class AiCarScript : MonoBehaviour
 			/* Check for player cars recently switched from */
 			for (int i = 0; i < GM.PM.PlayerCars.Count; i++) 
 			{
-				Vector3 toTargetc = (GM.PM.PlayerCars[i].transform.position - transform.position).normalized;
-				float dotPlayerCar = Vector3.Dot (toTargetc, transform.forward);
+				Vector3 toPlayerCar = (GM.PM.PlayerCars[i].transform.position - transform.position).normalized;
+				float dotPlayerCar = Vector3.Dot (toPlayerCar, transform.forward);
 				if (dotPlayerCar > 0.7f && Vector3.Distance(transform.position, GM.PM.PlayerCars[i].transform.position) < 10f) 
 				{
 					FoundCollision = true;

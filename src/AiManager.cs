@@ -306,9 +306,9 @@ public class AiManager : MonoBehaviour
 				{
 					if(CarID != AIcars[i].GetComponent<AiManager>().CarID)
 					{	
-						Vector3 toTargetn = (AIcars[i].transform.position - this.transform.position).normalized;
+						Vector3 toAiCar = (AIcars[i].transform.position - this.transform.position).normalized;
 						
-						float dotAiCar = Vector3.Dot(toTargetn, transform.forward);
+						float dotAiCar = Vector3.Dot(toAiCar, transform.forward);
 						
 						if(dotAiCar > 0.7f && Vector3.Distance(transform.position, AIcars[i].transform.position) < CollisionDetectedWithin)
 						{
@@ -326,9 +326,9 @@ public class AiManager : MonoBehaviour
 
 			for(int i = 0; i < GM.PM.PlayerCars.Count; i++)
 			{
-				Vector3 toTargetn = (GM.PM.PlayerCars[i].transform.position - this.transform.position).normalized;
+				Vector3 toPlayerCar = (GM.PM.PlayerCars[i].transform.position - this.transform.position).normalized;
 				
-				float dotPlayerCar = Vector3.Dot(toTargetn, transform.forward);
+				float dotPlayerCar = Vector3.Dot(toPlayerCar, transform.forward);
 				
 				if(dotPlayerCar > 0.7f && Vector3.Distance(transform.position, GM.PM.PlayerCars[i].transform.position) < CollisionDetectedWithin)
 				{
@@ -343,8 +343,8 @@ public class AiManager : MonoBehaviour
 
 		yield return null;
 
-		Vector3 toTarget = (GM.PlayerGameObject.transform.position - this.transform.position).normalized;
-		float dotPlayer = Vector3.Dot(toTarget, transform.forward);
+		Vector3 toPlayer = (GM.PlayerGameObject.transform.position - this.transform.position).normalized;
+		float dotPlayer = Vector3.Dot(toPlayer, transform.forward);
 
 		if(dotPlayer > 0.7f && Vector3.Distance(transform.position, GM.PlayerGameObject.transform.position) < CollisionDetectedWithin)
 		{

@@ -347,9 +347,9 @@ public class AiPedestrianScript : MonoBehaviour
 	private IEnumerator CheckCollision()
 	{
 		ColDetected = false;          
-		Vector3 toTargetn = (GM.PlayerGameObject.transform.position - this.transform.position).normalized;    
+		Vector3 toPlayer = (GM.PlayerGameObject.transform.position - this.transform.position).normalized;    
 		yield return null;
-		float dotPlayer = Vector3.Dot(toTargetn, transform.forward);    
+		float dotPlayer = Vector3.Dot(toPlayer, transform.forward);    
 		yield return null;
 		
 		if(dotPlayer > 0.8f  && dotPlayer < 1f && Vector3.Distance(transform.position, GM.PlayerGameObject.transform.position) < 10)
